@@ -657,7 +657,7 @@ namespace MELDADEX.POP.RP
         // RO must be set before this button is clicked, because it is used without a null check.
         // parentForm should also be set through SetParent, since it is passed to RefreshReport.
         case "filterButton":
-          using (frmReport1 frmReport1 = new frmReport1())
+          using (frmFilter frmReport1 = new frmFilter())
           {
             // If Init fails or the dialog is not confirmed with OK, nothing is saved and the
             // report is left as it is.

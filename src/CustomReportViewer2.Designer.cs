@@ -800,7 +800,7 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
         switch (Key)
         {
                 case "filterButton":
-                    using (frmReport1 Report = new frmReport1())
+                    using (frmFilter Report = new frmFilter())
                     {
                         if (!Report.Init(RO)) return;
                         if (Report.ShowDialog() != DialogResult.OK) return;

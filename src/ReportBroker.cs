@@ -96,9 +96,9 @@ namespace MELDADEX.POP.RP
 
 
         #region BBG
-        case "BBG": return new roBBG(this.rm);
-        case "BBS": return new roBBS(this.rm);
-        case "BBSA": return new roBBSA(this.rm);
+        case "BBG": return new roBBItem(this.rm);
+        case "BBS": return new roBBStock(this.rm);
+        case "BBSA": return new roBBSale(this.rm);
           #endregion
           #region Batch Information
         case "BatchInfo": return new roUpdateBatchInfo(this.rm);

@@ -72,6 +72,11 @@ namespace MELDADEX.POP.RP
 			set { _rmMgt = value; }
 		}
 
+		/// <summary>
+		/// Set by ReportMgt while it prints through this engine.
+		/// </summary>
+		public bool IsBusy { get; set; }
+
 		#endregion
 
         #region	 Components

@@ -91,7 +91,7 @@ namespace MELDADEX.POP.RP
                     this._engine = new ReportEngine();
                     this._engine.ParentForm = this._controller.Form;
                     this._engine.ReportMgt = this;
-                    this._engine.Engine.HyperlinkClick += Engine_HyperlinkClick;
+                    this._engine.Components.HyperlinkClick += Engine_HyperlinkClick;
                 }
                 return this._engine;
             }
@@ -128,7 +128,7 @@ namespace MELDADEX.POP.RP
             using (ReportEngine e = new ReportEngine())
             {
                 e.ParentForm = this._controller.Form;
-                e.Engine.HyperlinkClick += ((roiMaster)ro).HyperlinkClick;
+                e.Components.HyperlinkClick += ((roiMaster)ro).HyperlinkClick;
 
                 Print(e, ro.TemplateName, ro.Storage, ro.Params, _br);
             }

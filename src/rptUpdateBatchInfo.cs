@@ -4,13 +4,13 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 
 
-using MELDADEX.APP.CORE.SHARED;
+using MELDADEX.APP.Core.Shared;
 
 using MELDADEX.APP.Forms;
 
-using MELDADEX.APP.COMMON;
+using MELDADEX.APP.Common;
 
-using MELDADEX.RMSPOP.COMMON;
+using MELDADEX.RMSPOP.Common;
 
 using MELDADEX.POP.DB.SQL;
 
