@@ -52,8 +52,20 @@ namespace MELDADEX.POP.RP.Tests
                 string dll = Directory.GetFiles(Path.Combine(RepoRoot, "stubs", "SqlServer", "bin"), "SqlServer.dll", SearchOption.AllDirectories).First();
                 ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + SqlPort) { UseShellExecute = false };
                 sqlServer = Process.Start(start);
-                AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { sqlServer.Kill(); } catch (Exception) { } };
+                AppDomain.CurrentDomain.DomainUnload += (s, e) => Stop(sqlServer);
+                AppDomain.CurrentDomain.ProcessExit += (s, e) => Stop(sqlServer);
                 WaitForPort(SqlPort);
+            }
+        }
+
+        private static void Stop(Process process)
+        {
+            try
+            {
+                if (!process.HasExited) process.Kill();
+            }
+            catch (Exception)
+            {
             }
         }
 

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
-using System.Numerics;
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 
@@ -130,8 +129,12 @@ namespace SqlServerStandIn
             {
                 try
                 {
+                    // With FMTONLY nothing may change: the statements run inside a transaction
+                    // that is rolled back.
+                    using (SqliteTransaction transaction = schemaOnly ? this.connection.BeginTransaction() : null)
                     using (SqliteCommand command = this.connection.CreateCommand())
                     {
+                        command.Transaction = transaction;
                         command.CommandText = sql;
                         if (parameters != null)
                         {
@@ -161,6 +164,8 @@ namespace SqlServerStandIn
                                 results.Add(new ResultSet { RecordsAffected = Math.Max(0, reader.RecordsAffected) });
                             }
                         }
+
+                        transaction?.Rollback();
                     }
                 }
                 catch (SqliteException ex)
@@ -444,7 +449,11 @@ namespace SqlServerStandIn
                             return 0d;
                         }
 
-                        return Convert.ToDouble(value, CultureInfo.InvariantCulture);
+                        // Sums of amounts come out of SQLite's double arithmetic with noise such
+                        // as 5.7E-14 where SQL Server's money arithmetic gives 0: snap to 4 places.
+                        double real = Convert.ToDouble(value, CultureInfo.InvariantCulture);
+                        double snapped = Math.Round(real, 4);
+                        return Math.Abs(real - snapped) < 1e-9 ? snapped : real;
                     case SqlKind.Money:
                     case SqlKind.Decimal:
                         if (text != null && text.Trim().Length == 0)
@@ -462,9 +471,9 @@ namespace SqlServerStandIn
 
                         return null;
                     default:
-                        if (value is double real)
+                        if (value is double floating)
                         {
-                            return real.ToString("R", CultureInfo.InvariantCulture);
+                            return floating.ToString("R", CultureInfo.InvariantCulture);
                         }
 
                         if (value is byte[] bytes)
@@ -565,7 +574,7 @@ namespace SqlServerStandIn
             }, RegexOptions.Singleline);
 
             schemaOnly = Regex.IsMatch(text, @"\bSET\s+FMTONLY\s+ON\b", I);
-            text = Regex.Replace(text, @"\bSET\s+(FMTONLY|NOCOUNT|ANSI_\w+|QUOTED_IDENTIFIER|ARITHABORT|CONCAT_NULL_YIELDS_NULL|XACT_ABORT|NUMERIC_ROUNDABORT|IMPLICIT_TRANSACTIONS|CURSOR_CLOSE_ON_COMMIT)\s+(ON|OFF)\b\s*;?", " ", I);
+            text = Regex.Replace(text, @"\bSET\s+\w+\s+(ON|OFF)\b\s*;?", " ", I);
             text = Regex.Replace(text, @"\bSET\s+(TRANSACTION\s+ISOLATION\s+LEVEL\s+(READ\s+\w+|REPEATABLE\s+READ|SNAPSHOT|SERIALIZABLE)|TEXTSIZE\s+-?\d+|LOCK_TIMEOUT\s+-?\d+|DATEFORMAT\s+\w+|LANGUAGE\s+\w+)\s*;?", " ", I);
 
             text = Regex.Replace(text, @"(\bWITH\s*)?\(\s*NOLOCK\s*\)", " ", I);

@@ -83,28 +83,18 @@ namespace SqlServerStandIn
                             Console.Error.WriteLine("spid " + this.spid + ": message 0x" + type.ToString("X2") + ", " + message.Length + " bytes");
                         }
 
-                        switch (type)
+                        byte[] reply;
+                        try
                         {
-                            case 0x12:
-                                this.Send(Prelogin());
-                                break;
-                            case 0x10:
-                                this.Send(LoginAck(message));
-                                break;
-                            case 0x01:
-                                this.Send(this.Batch(message));
-                                break;
-                            case 0x03:
-                                this.Send(this.Rpc(message));
-                                break;
-                            case 0x06:
-                                this.Send(Done(0xFD, DoneAttention, 0, 0));
-                                break;
-                            default:
-                                // Transaction manager requests and the rest: nothing to do.
-                                this.Send(Done(0xFD, 0, 0, 0));
-                                break;
+                            reply = this.Answer(type, message);
                         }
+                        catch (Exception ex) when (!(ex is IOException))
+                        {
+                            // A message the stand-in cannot read still gets an answer.
+                            reply = Error(50000, ex.Message, type == 0x03 ? (byte)0xFE : (byte)0xFD);
+                        }
+
+                        this.Send(reply);
                     }
                 }
             }
@@ -114,6 +104,29 @@ namespace SqlServerStandIn
             }
             catch (ObjectDisposedException)
             {
+            }
+        }
+
+        /// <summary>
+        /// The reply to one client message.
+        /// </summary>
+        private byte[] Answer(byte type, byte[] message)
+        {
+            switch (type)
+            {
+                case 0x12:
+                    return Prelogin();
+                case 0x10:
+                    return LoginAck(message);
+                case 0x01:
+                    return this.Batch(message);
+                case 0x03:
+                    return this.Rpc(message);
+                case 0x06:
+                    return Done(0xFD, DoneAttention, 0, 0);
+                default:
+                    // Transaction manager requests and the rest: nothing to do.
+                    return Done(0xFD, 0, 0, 0);
             }
         }
 
@@ -298,18 +311,11 @@ namespace SqlServerStandIn
 
             r.UInt16();
             List<KeyValuePair<string, object>> parameters = new List<KeyValuePair<string, object>>();
-            try
+            while (!r.AtEnd)
             {
-                while (!r.AtEnd)
-                {
-                    string name = r.Text(r.Byte());
-                    r.Byte();
-                    parameters.Add(new KeyValuePair<string, object>(name, r.TypedValue()));
-                }
-            }
-            catch (NotSupportedException ex)
-            {
-                return Error(50000, ex.Message, 0xFE);
+                string name = r.Text(r.Byte());
+                r.Byte();
+                parameters.Add(new KeyValuePair<string, object>(name, r.TypedValue()));
             }
 
             if (!procedure.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase) || parameters.Count == 0)
@@ -328,6 +334,11 @@ namespace SqlServerStandIn
         /// </summary>
         private byte[] Run(string text, List<KeyValuePair<string, object>> parameters, bool rpc)
         {
+            if (Trace)
+            {
+                Console.Error.WriteLine("spid " + this.spid + ": " + text + (parameters == null ? string.Empty : " [" + string.Join(", ", parameters.ConvertAll(p => p.Key + "=" + p.Value)) + "]"));
+            }
+
             List<ResultSet> results;
             bool schemaOnly;
             try
