@@ -18,12 +18,12 @@ namespace MELDADEX.RMSPOP.Forms
 
         private const int RowHeight = 28;
         private const int TitleLeft = 4;
-        private const int TitleWidth = 92;
-        private const int OperatorLeft = 98;
-        private const int OperatorWidth = 50;
-        private const int EditorLeft = 150;
-        private const int EditorWidth = 214;
-        private const int RangeEditorWidth = 106;
+        private const int TitleWidth = 84;
+        private const int OperatorLeft = 90;
+        private const int OperatorWidth = 48;
+        private const int EditorLeft = 140;
+        private const int EditorWidth = 228;
+        private const int RangeEditorWidth = 112;
         private const int RangeGap = 4;
 
         #endregion
@@ -31,7 +31,6 @@ namespace MELDADEX.RMSPOP.Forms
         #region Fields
 
         private System.Windows.Forms.Label lblColumnHeader;
-        private System.Windows.Forms.Label lblOperatorHeader;
         private System.Windows.Forms.Label lblValueHeader;
         private System.Windows.Forms.Panel pnlConditions;
         private System.Windows.Forms.Label lblNoFilter;
@@ -82,7 +81,6 @@ namespace MELDADEX.RMSPOP.Forms
         private void InitializeComponent()
         {
             this.lblColumnHeader = new System.Windows.Forms.Label();
-            this.lblOperatorHeader = new System.Windows.Forms.Label();
             this.lblValueHeader = new System.Windows.Forms.Label();
             this.pnlConditions = new System.Windows.Forms.Panel();
             this.lblNoFilter = new System.Windows.Forms.Label();
@@ -93,24 +91,16 @@ namespace MELDADEX.RMSPOP.Forms
             // 
             this.lblColumnHeader.Location = new System.Drawing.Point(4, 4);
             this.lblColumnHeader.Name = "lblColumnHeader";
-            this.lblColumnHeader.Size = new System.Drawing.Size(92, 16);
+            this.lblColumnHeader.Size = new System.Drawing.Size(84, 16);
             this.lblColumnHeader.TabIndex = 0;
             this.lblColumnHeader.Text = "Column";
             // 
-            // lblOperatorHeader
-            // 
-            this.lblOperatorHeader.Location = new System.Drawing.Point(98, 4);
-            this.lblOperatorHeader.Name = "lblOperatorHeader";
-            this.lblOperatorHeader.Size = new System.Drawing.Size(50, 16);
-            this.lblOperatorHeader.TabIndex = 1;
-            this.lblOperatorHeader.Text = "Operator";
-            // 
             // lblValueHeader
             // 
-            this.lblValueHeader.Location = new System.Drawing.Point(150, 4);
+            this.lblValueHeader.Location = new System.Drawing.Point(140, 4);
             this.lblValueHeader.Name = "lblValueHeader";
-            this.lblValueHeader.Size = new System.Drawing.Size(214, 16);
-            this.lblValueHeader.TabIndex = 2;
+            this.lblValueHeader.Size = new System.Drawing.Size(228, 16);
+            this.lblValueHeader.TabIndex = 1;
             this.lblValueHeader.Text = "Value";
             // 
             // pnlConditions
@@ -123,7 +113,7 @@ namespace MELDADEX.RMSPOP.Forms
             this.pnlConditions.Location = new System.Drawing.Point(0, 24);
             this.pnlConditions.Name = "pnlConditions";
             this.pnlConditions.Size = new System.Drawing.Size(372, 264);
-            this.pnlConditions.TabIndex = 3;
+            this.pnlConditions.TabIndex = 2;
             // 
             // lblNoFilter
             // 
@@ -138,7 +128,6 @@ namespace MELDADEX.RMSPOP.Forms
             // 
             this.Controls.Add(this.pnlConditions);
             this.Controls.Add(this.lblValueHeader);
-            this.Controls.Add(this.lblOperatorHeader);
             this.Controls.Add(this.lblColumnHeader);
             this.Name = "RrAdvFilter";
             this.Size = new System.Drawing.Size(372, 288);
