@@ -6,7 +6,6 @@ cd "$(dirname "$0")/.."
 dotnet build MELDADEX.POP.RP.slnx -v q -nologo
 dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14330 &
 sql=$!
-mkdir -p /tmp/pop-mail
 /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox /tmp/pop-mail &
 smtp=$!
 trap 'kill $sql $smtp 2>/dev/null' EXIT
