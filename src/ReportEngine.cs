@@ -441,7 +441,8 @@ namespace MELDADEX.POP.RP
                 return;
             }
 
-            roBase ro = new roCustomReport(ReportMgt, ReportName, NewSelectQuery, reportName);
+            // The template file read above is the report's path (PreviewRefresh reads it again).
+            roBase ro = new roCustomReport(ReportMgt, ReportName, NewSelectQuery, Path.ChangeExtension(reportName, ".rst"));
 
             #region DATA source
 

@@ -141,8 +141,9 @@ namespace MELDADEX.RMSPOP.Forms
 
         /// <summary>
         /// Shows the given user conditions for editing. With no conditions, an empty condition
-        /// on the view's filter column is offered instead (_Range for date columns, _Equal
-        /// otherwise). Returns false only when there is no table.
+        /// on the view's filter column (or, with none, on each column of the table) is offered
+        /// instead (_Range for date columns, _Equal otherwise). Returns false only when there is
+        /// no table.
         /// </summary>
         /// <param name="conditions">The view's user conditions (may be null or empty).</param>
         /// <param name="table">The view's table.</param>
@@ -168,16 +169,20 @@ namespace MELDADEX.RMSPOP.Forms
                 }
             }
 
-            // No user conditions: offer the filter column, initially empty.
-            if (shown.Count == 0 && !string.IsNullOrEmpty(filterColumn))
+            // No user conditions: offer the filter column, or every column when there is none
+            // (a custom report), initially empty.
+            if (shown.Count == 0)
             {
-                rrTableColumn column = table[filterColumn];
-                if (column != null)
+                IEnumerable<rrTableColumn> offered = string.IsNullOrEmpty(filterColumn) ? table.Columns : new rrTableColumn[] { table[filterColumn] };
+                foreach (rrTableColumn column in offered)
                 {
-                    rrFilterComparisionOperator op = RrAdvFilter.IsDateColumn(column)
-                        ? rrFilterComparisionOperator._Range
-                        : rrFilterComparisionOperator._Equal;
-                    shown.Add(new rrFilterCondition(column, op, null, null));
+                    if (column != null)
+                    {
+                        rrFilterComparisionOperator op = RrAdvFilter.IsDateColumn(column)
+                            ? rrFilterComparisionOperator._Range
+                            : rrFilterComparisionOperator._Equal;
+                        shown.Add(new rrFilterCondition(column, op, null, null));
+                    }
                 }
             }
 
