@@ -1,7 +1,6 @@
 // Stand-in for Microsoft SQL Server: a TDS listener over SQLite. It accepts the connections of
 // System.Data.SqlClient on 127.0.0.1, runs each statement on an in-memory SQLite database loaded
 // from database.sql, and answers in TDS. Usage: dotnet SqlServer.dll <port> [database.sql]
-// With SQLSERVER_STANDIN_TRACE=1 it prints each message and statement to stderr.
 
 using System;
 using System.IO;

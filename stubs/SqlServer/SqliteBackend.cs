@@ -19,11 +19,9 @@ namespace SqlServerStandIn
     internal enum SqlKind
     {
         Int,
-        BigInt,
         Bit,
         Float,
         Money,
-        Decimal,
         DateTime,
         NVarChar
     }
@@ -35,11 +33,7 @@ namespace SqlServerStandIn
     {
         public string Name;
         public SqlKind Kind;
-        public byte Precision;
-        public byte Scale;
         public bool Identity;
-        /// <summary>True when some value is longer than 4000 characters (sent as nvarchar(max)).</summary>
-        public bool Long;
     }
 
     /// <summary>
@@ -57,12 +51,9 @@ namespace SqlServerStandIn
     /// </summary>
     internal sealed class SqlError : Exception
     {
-        public SqlError(int number, string message) : base(message)
+        public SqlError(string message) : base(message)
         {
-            this.Number = number;
         }
-
-        public int Number { get; }
     }
 
     #endregion
@@ -92,7 +83,14 @@ namespace SqlServerStandIn
         {
             this.connection = new SqliteConnection("Data Source=:memory:");
             this.connection.Open();
-            this.RegisterFunctions();
+
+            // GETDATE(), DATEDIFF(d, a, b) and CONVERT(nvarchar, x, 20): the unit and type words
+            // arrive as text (see Rewrite).
+            this.connection.CreateFunction("GETDATE", () => DateTime.Now.ToString(DateFormat, CultureInfo.InvariantCulture), false);
+            this.connection.CreateFunction<string, object, object, object>("DATEDIFF", (unit, a, b) =>
+                ParseDate(a) is DateTime from && ParseDate(b) is DateTime to ? (object)(long)(to.Date - from.Date).TotalDays : null, true);
+            this.connection.CreateFunction<string, object, object, object>("CONVERT", (type, x, style) =>
+                ParseDate(x) is DateTime date ? date.ToString(DateFormat, CultureInfo.InvariantCulture) : x, true);
 
             // SQL Server's default collation ignores case: text columns of the tables are made
             // NOCASE so that filters on codes match as they would there.
@@ -136,15 +134,11 @@ namespace SqlServerStandIn
                     {
                         command.Transaction = transaction;
                         command.CommandText = sql;
-                        if (parameters != null)
+                        foreach (KeyValuePair<string, object> parameter in parameters ?? new KeyValuePair<string, object>[0])
                         {
-                            foreach (KeyValuePair<string, object> parameter in parameters)
+                            if (sql.IndexOf(parameter.Key, StringComparison.OrdinalIgnoreCase) >= 0)
                             {
-                                string name = parameter.Key.StartsWith("@") ? parameter.Key : "@" + parameter.Key;
-                                if (sql.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0)
-                                {
-                                    command.Parameters.AddWithValue(name, ToSqliteValue(parameter.Value));
-                                }
+                                command.Parameters.AddWithValue(parameter.Key, ToSqliteValue(parameter.Value));
                             }
                         }
 
@@ -168,14 +162,10 @@ namespace SqlServerStandIn
                         transaction?.Rollback();
                     }
                 }
-                catch (SqliteException ex)
+                catch (Exception ex) when (ex is SqliteException || ex is InvalidOperationException)
                 {
-                    throw new SqlError(ErrorNumber(ex.Message), ex.Message);
-                }
-                catch (InvalidOperationException ex)
-                {
-                    // Raised for instance when the text names a parameter that was not sent.
-                    throw new SqlError(137, ex.Message);
+                    // InvalidOperationException: for instance the text names a parameter that was not sent.
+                    throw new SqlError(ex.Message);
                 }
             }
 
@@ -189,27 +179,17 @@ namespace SqlServerStandIn
         {
             int count = reader.FieldCount;
             ResultSet result = new ResultSet { Columns = new List<ResultColumn>() };
+            DataTable schema = reader.GetSchemaTable();
             string[] declared = new string[count];
-
-            DataTable schema = null;
-            try
-            {
-                schema = reader.GetSchemaTable();
-            }
-            catch (Exception)
-            {
-                // Without column metadata no column is marked as identity.
-            }
-
             for (int i = 0; i < count; i++)
             {
-                declared[i] = reader.GetDataTypeName(i);
-                bool isKey = schema != null && schema.Rows[i]["IsKey"] is bool key && key;
+                // The declared type, else the storage class of the first row's value.
+                declared[i] = reader.GetDataTypeName(i).ToLowerInvariant();
                 result.Columns.Add(new ResultColumn
                 {
                     Name = reader.GetName(i),
                     // An INTEGER PRIMARY KEY of the source table is its identity column.
-                    Identity = isKey && string.Equals(declared[i], "INTEGER", StringComparison.OrdinalIgnoreCase),
+                    Identity = schema.Rows[i]["IsKey"] is bool key && key && declared[i] == "integer",
                 });
             }
 
@@ -226,7 +206,12 @@ namespace SqlServerStandIn
 
             for (int i = 0; i < count; i++)
             {
-                SetColumnType(result.Columns[i], declared[i], result.Rows, i);
+                SqlKind kind = KindOf(declared[i], result.Rows, i);
+                result.Columns[i].Kind = kind;
+                foreach (object[] row in result.Rows)
+                {
+                    row[i] = ConvertValue(row[i], kind);
+                }
             }
 
             return result;
@@ -237,251 +222,84 @@ namespace SqlServerStandIn
         #region Column types
 
         /// <summary>
-        /// Picks the column's type from its declared type, or from its values when it is an
-        /// expression (SQLite then reports only the storage class of a value), and converts the
-        /// values to it.
+        /// The column's type from its declared type (int, bit, money, float, datetime,
+        /// nvarchar(n) ...); for an expression, whose type SQLite gives only as the storage class
+        /// of a value, from its values: numbers give int or float (blank or numeric text does not
+        /// change that, as T-SQL converts it to the number type), any other text nvarchar.
         /// </summary>
-        private static void SetColumnType(ResultColumn column, string declared, List<object[]> rows, int index)
+        private static SqlKind KindOf(string decl, List<object[]> rows, int index)
         {
-            string decl = (declared ?? string.Empty).ToLowerInvariant();
-            bool storageClass = decl == "integer" || decl == "real" || decl == "text" || decl == "blob" || decl.Length == 0;
-
-            if (!storageClass)
+            if (decl == "integer" || decl == "real" || decl == "text" || decl == "blob" || decl.Length == 0)
             {
-                column.Kind = KindOfDeclared(decl, out column.Precision, out column.Scale);
-            }
-            else
-            {
-                column.Kind = KindOfValues(rows, index, decl);
-            }
-
-            foreach (object[] row in rows)
-            {
-                row[index] = ConvertValue(row[index], column.Kind, column.Scale);
-            }
-
-            if (column.Kind == SqlKind.Int)
-            {
+                bool anyNumber = false;
+                bool anyReal = decl == "real";
                 foreach (object[] row in rows)
                 {
-                    if (row[index] is long)
-                    {
-                        column.Kind = SqlKind.BigInt;
-                    }
-                }
-            }
-
-            if (column.Kind == SqlKind.NVarChar)
-            {
-                foreach (object[] row in rows)
-                {
-                    if (row[index] is string text && text.Length > 4000)
-                    {
-                        column.Long = true;
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// Maps a declared column type (int, money, nvarchar(30), datetime ...) to a SQL Server type.
-        /// </summary>
-        private static SqlKind KindOfDeclared(string decl, out byte precision, out byte scale)
-        {
-            precision = 0;
-            scale = 0;
-            if (decl.Contains("char") || decl.Contains("text") || decl.Contains("clob"))
-            {
-                return SqlKind.NVarChar;
-            }
-
-            if (decl.StartsWith("bigint"))
-            {
-                return SqlKind.BigInt;
-            }
-
-            if (decl.Contains("int"))
-            {
-                return SqlKind.Int;
-            }
-
-            if (decl.StartsWith("bit") || decl.StartsWith("bool"))
-            {
-                return SqlKind.Bit;
-            }
-
-            if (decl.Contains("money"))
-            {
-                return SqlKind.Money;
-            }
-
-            if (decl.StartsWith("decimal") || decl.StartsWith("numeric"))
-            {
-                Match m = Regex.Match(decl, @"\(\s*(\d+)\s*(?:,\s*(\d+)\s*)?\)");
-                precision = m.Success ? byte.Parse(m.Groups[1].Value) : (byte)18;
-                scale = m.Success && m.Groups[2].Success ? byte.Parse(m.Groups[2].Value) : (byte)(m.Success ? 0 : 4);
-                precision = Math.Min(precision, (byte)38);
-                return SqlKind.Decimal;
-            }
-
-            if (decl.Contains("float") || decl.Contains("real") || decl.Contains("double"))
-            {
-                return SqlKind.Float;
-            }
-
-            if (decl.Contains("date") || decl.Contains("time"))
-            {
-                return SqlKind.DateTime;
-            }
-
-            return SqlKind.NVarChar;
-        }
-
-        /// <summary>
-        /// Picks a type for an expression from its values: numbers give int or float (text that is
-        /// blank or a number does not change that, as T-SQL converts it to the number type); any
-        /// other text gives nvarchar.
-        /// </summary>
-        private static SqlKind KindOfValues(List<object[]> rows, int index, string storageClass)
-        {
-            bool anyNumber = false;
-            bool anyReal = false;
-            bool anyText = false;
-            foreach (object[] row in rows)
-            {
-                object value = row[index];
-                if (value is long)
-                {
-                    anyNumber = true;
-                }
-                else if (value is double)
-                {
-                    anyNumber = true;
-                    anyReal = true;
-                }
-                else if (value is string text)
-                {
-                    if (text.Trim().Length == 0)
+                    object value = row[index];
+                    string text = value as string;
+                    if (text != null && text.Trim().Length == 0)
                     {
                         continue;
                     }
 
-                    if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out _))
+                    if (text != null && !double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out _))
                     {
-                        anyText = true;
+                        return SqlKind.NVarChar;
                     }
-                    else
-                    {
-                        anyReal |= text.Contains('.') || text.Contains('e') || text.Contains('E');
-                    }
+
+                    anyNumber |= value != null;
+                    anyReal |= value is double || (text != null && text.IndexOfAny(new[] { '.', 'e', 'E' }) >= 0);
                 }
-                else if (value != null)
-                {
-                    anyText = true;
-                }
+
+                return anyReal ? SqlKind.Float : anyNumber || decl == "integer" ? SqlKind.Int : SqlKind.NVarChar;
             }
 
-            if (anyNumber && !anyText)
-            {
-                return anyReal ? SqlKind.Float : SqlKind.Int;
-            }
-
-            if (!anyNumber && !anyText)
-            {
-                // No values to go by: the storage class of the (absent) first row decides.
-                return storageClass == "integer" ? SqlKind.Int : storageClass == "real" ? SqlKind.Float : SqlKind.NVarChar;
-            }
-
-            return SqlKind.NVarChar;
+            return decl.Contains("char") || decl.Contains("text") ? SqlKind.NVarChar
+                : decl.Contains("int") ? SqlKind.Int
+                : decl.StartsWith("bit") ? SqlKind.Bit
+                : decl.Contains("money") ? SqlKind.Money
+                : decl.Contains("float") ? SqlKind.Float
+                : decl.Contains("date") ? SqlKind.DateTime
+                : SqlKind.NVarChar;
         }
 
         /// <summary>
-        /// Converts a SQLite value (long, double, string, byte[]) to the .NET value of the kind:
-        /// int or long, bool, double, decimal, DateTime or string; null when it does not convert.
+        /// Converts a SQLite value (long, double, string) to the .NET value of the kind: int, bool,
+        /// double, decimal, DateTime or string (blank text is 0 in a number column); null when it
+        /// does not convert.
         /// </summary>
-        private static object ConvertValue(object value, SqlKind kind, byte scale)
+        private static object ConvertValue(object value, SqlKind kind)
         {
             if (value == null)
             {
                 return null;
             }
 
-            string text = value as string;
+            if (kind != SqlKind.NVarChar && kind != SqlKind.DateTime && value is string blank && blank.Trim().Length == 0)
+            {
+                value = 0L;
+            }
+
             try
             {
                 switch (kind)
                 {
                     case SqlKind.Int:
-                    case SqlKind.BigInt:
-                        long number;
-                        if (text != null)
-                        {
-                            if (text.Trim().Length == 0)
-                            {
-                                number = 0;
-                            }
-                            else if (!long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
-                            {
-                                return null;
-                            }
-                        }
-                        else
-                        {
-                            number = Convert.ToInt64(value, CultureInfo.InvariantCulture);
-                        }
-
-                        if (kind == SqlKind.Int && number >= int.MinValue && number <= int.MaxValue)
-                        {
-                            return (int)number;
-                        }
-
-                        return number;
+                        return Convert.ToInt32(value, CultureInfo.InvariantCulture);
                     case SqlKind.Bit:
-                        if (text != null)
-                        {
-                            return text == "1" || text.Equals("true", StringComparison.OrdinalIgnoreCase);
-                        }
-
                         return Convert.ToDouble(value, CultureInfo.InvariantCulture) != 0;
                     case SqlKind.Float:
-                        if (text != null && text.Trim().Length == 0)
-                        {
-                            return 0d;
-                        }
-
-                        // Sums of amounts come out of SQLite's double arithmetic with noise such
-                        // as 5.7E-14 where SQL Server's money arithmetic gives 0: snap to 4 places.
+                        // SQLite's double arithmetic leaves noise such as 5.7E-14 where SQL
+                        // Server's money arithmetic gives 0: snap to 4 places.
                         double real = Convert.ToDouble(value, CultureInfo.InvariantCulture);
                         double snapped = Math.Round(real, 4);
                         return Math.Abs(real - snapped) < 1e-9 ? snapped : real;
                     case SqlKind.Money:
-                    case SqlKind.Decimal:
-                        if (text != null && text.Trim().Length == 0)
-                        {
-                            return 0m;
-                        }
-
-                        decimal amount = Convert.ToDecimal(value, CultureInfo.InvariantCulture);
-                        return Math.Round(amount, kind == SqlKind.Money ? 4 : scale);
+                        return Math.Round(Convert.ToDecimal(value, CultureInfo.InvariantCulture), 4);
                     case SqlKind.DateTime:
-                        if (text != null && DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date))
-                        {
-                            return date;
-                        }
-
-                        return null;
+                        return ParseDate(value);
                     default:
-                        if (value is double floating)
-                        {
-                            return floating.ToString("R", CultureInfo.InvariantCulture);
-                        }
-
-                        if (value is byte[] bytes)
-                        {
-                            return "0x" + Convert.ToHexString(bytes);
-                        }
-
-                        return Convert.ToString(value, CultureInfo.InvariantCulture);
+                        return value is double floating ? floating.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
@@ -502,47 +320,26 @@ namespace SqlServerStandIn
                     return DBNull.Value;
                 case DateTime date:
                     return date.ToString(DateFormat, CultureInfo.InvariantCulture);
-                case DateTimeOffset offset:
-                    return offset.LocalDateTime.ToString(DateFormat, CultureInfo.InvariantCulture);
-                case TimeSpan time:
-                    return time.ToString(@"hh\:mm\:ss", CultureInfo.InvariantCulture);
                 case decimal amount:
                     return (double)amount;
                 case bool flag:
                     return flag ? 1 : 0;
-                case Guid guid:
-                    return guid.ToString().ToUpperInvariant();
                 default:
                     return value;
             }
         }
 
         /// <summary>
-        /// SQL Server error numbers for the usual SQLite messages.
+        /// Reads a stored date ('yyyy-MM-dd[ HH:mm:ss]' text); null when it is not one.
         /// </summary>
-        private static int ErrorNumber(string message)
+        private static DateTime? ParseDate(object value)
         {
-            if (message.Contains("syntax error") || message.Contains("incomplete input"))
+            if (value is string text && Regex.IsMatch(text, @"^\d{4}-\d{2}-\d{2}") && DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date))
             {
-                return 102;
+                return date;
             }
 
-            if (message.Contains("no such table"))
-            {
-                return 208;
-            }
-
-            if (message.Contains("no such column") || message.Contains("ambiguous column"))
-            {
-                return 207;
-            }
-
-            if (message.Contains("no such function"))
-            {
-                return 195;
-            }
-
-            return 50000;
+            return null;
         }
 
         #endregion
@@ -551,10 +348,10 @@ namespace SqlServerStandIn
 
         /// <summary>
         /// Rewrites the T-SQL forms that SQLite lacks: SET options (FMTONLY sets schemaOnly),
-        /// table hints WITH(NOLOCK), the dbo. schema, N'..' literals, ISNULL, the unit word of
-        /// DATEDIFF/DATEADD/DATEPART and the type word of CONVERT (made text for the functions
-        /// registered below), '+' joining a string literal (made '||'), and SELECT TOP n (made
-        /// LIMIT n). String literals are set aside first so that none of this touches them.
+        /// table hints WITH(NOLOCK), ISNULL, the unit word of DATEDIFF and the type word of
+        /// CONVERT (made text for the functions registered above), and '+' joining a string
+        /// literal (made '||'). String literals are set aside first so that none of this
+        /// touches them.
         /// </summary>
         /// <param name="tsql">The client's text.</param>
         /// <param name="schemaOnly">True when the text turns SET FMTONLY ON.</param>
@@ -562,255 +359,20 @@ namespace SqlServerStandIn
         public static string Rewrite(string tsql, out bool schemaOnly)
         {
             List<string> literals = new List<string>();
-            string text = Regex.Replace(tsql, @"--[^\n]*|/\*.*?\*/|'(?:[^']|'')*'", m =>
+            string text = Regex.Replace(tsql, @"'(?:[^']|'')*'", m =>
             {
-                if (m.Value[0] != '\'')
-                {
-                    return " ";
-                }
-
                 literals.Add(m.Value);
                 return "\u0001" + (literals.Count - 1).ToString(CultureInfo.InvariantCulture) + "\u0002";
-            }, RegexOptions.Singleline);
+            });
 
             schemaOnly = Regex.IsMatch(text, @"\bSET\s+FMTONLY\s+ON\b", I);
             text = Regex.Replace(text, @"\bSET\s+\w+\s+(ON|OFF)\b\s*;?", " ", I);
-            text = Regex.Replace(text, @"\bSET\s+(TRANSACTION\s+ISOLATION\s+LEVEL\s+(READ\s+\w+|REPEATABLE\s+READ|SNAPSHOT|SERIALIZABLE)|TEXTSIZE\s+-?\d+|LOCK_TIMEOUT\s+-?\d+|DATEFORMAT\s+\w+|LANGUAGE\s+\w+)\s*;?", " ", I);
-
             text = Regex.Replace(text, @"(\bWITH\s*)?\(\s*NOLOCK\s*\)", " ", I);
-            text = Regex.Replace(text, @"(?<![\w\]])\[?dbo\]?\s*\.\s*(?=[\[\w])", string.Empty, I);
-            text = Regex.Replace(text, @"(?<![\w@#$\]])[Nn](?=\u0001)", string.Empty);
             text = Regex.Replace(text, @"\bISNULL\s*\(", "IFNULL(", I);
-            text = Regex.Replace(text, @"\b(DATEDIFF|DATEADD|DATEPART)\s*\(\s*(\w+)\s*,", m => m.Groups[1].Value + "('" + m.Groups[2].Value + "',", I);
-            text = Regex.Replace(text, @"\bCONVERT\s*\(\s*(\w+)(\s*\(\s*(\d+|max)\s*(,\s*\d+\s*)?\))?\s*,", m => "CONVERT('" + m.Groups[1].Value + "',", I);
-            text = Regex.Replace(text, @"\+(?=\s*\u0001)", "||");
-            text = Regex.Replace(text, @"(?<=\u0002\s*)\+", "||");
-            text = RewriteTop(text);
+            text = Regex.Replace(text, @"\b(DATEDIFF|CONVERT)\s*\(\s*(\w+)\s*,", "$1('$2',", I);
+            text = Regex.Replace(text, @"\+(?=\s*\u0001)|(?<=\u0002\s*)\+", "||");
 
             return Regex.Replace(text, "\u0001(\\d+)\u0002", m => literals[int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)]);
-        }
-
-        /// <summary>
-        /// Turns "SELECT [DISTINCT] TOP n ..." into "SELECT [DISTINCT] ... LIMIT n", the LIMIT going
-        /// at the end of that SELECT (its closing parenthesis, a ';' or the end of the text).
-        /// </summary>
-        private static string RewriteTop(string text)
-        {
-            Regex top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*\(?\s*(\d+)\s*\)?(\s+PERCENT)?", I);
-            Match m;
-            while ((m = top.Match(text)).Success)
-            {
-                int depth = 0;
-                int end = text.Length;
-                for (int i = m.Index + m.Length; i < text.Length; i++)
-                {
-                    char c = text[i];
-                    if (c == '(')
-                    {
-                        depth++;
-                    }
-                    else if (c == ')' && depth-- == 0)
-                    {
-                        end = i;
-                        break;
-                    }
-                    else if (c == ';' && depth == 0)
-                    {
-                        end = i;
-                        break;
-                    }
-                }
-
-                text = text.Substring(0, end) + " LIMIT " + m.Groups[2].Value + " " + text.Substring(end);
-                text = text.Substring(0, m.Index) + "SELECT" + m.Groups[1].Value + " " + text.Substring(m.Index + m.Length);
-            }
-
-            return text;
-        }
-
-        #endregion
-
-        #region T-SQL functions
-
-        /// <summary>
-        /// Registers GETDATE, DATEDIFF, DATEADD, DATEPART, CONVERT and LEN on the connection.
-        /// </summary>
-        private void RegisterFunctions()
-        {
-            this.connection.CreateFunction("GETDATE", () => DateTime.Now.ToString(DateFormat, CultureInfo.InvariantCulture), false);
-            this.connection.CreateFunction<string, object, object, object>("DATEDIFF", (unit, a, b) =>
-            {
-                DateTime? from = ParseDate(a);
-                DateTime? to = ParseDate(b);
-                return from.HasValue && to.HasValue ? DateDiff(unit, from.Value, to.Value) : null;
-            }, true);
-            this.connection.CreateFunction<string, object, object, object>("DATEADD", (unit, n, d) =>
-            {
-                DateTime? date = ParseDate(d);
-                if (!date.HasValue || n == null || n is DBNull)
-                {
-                    return null;
-                }
-
-                return DateAdd(unit, Convert.ToDouble(n, CultureInfo.InvariantCulture), date.Value).ToString(DateFormat, CultureInfo.InvariantCulture);
-            }, true);
-            this.connection.CreateFunction<string, object, object>("DATEPART", (unit, d) =>
-            {
-                DateTime? date = ParseDate(d);
-                return date.HasValue ? DatePart(unit, date.Value) : null;
-            }, true);
-            this.connection.CreateFunction<string, object, object>("CONVERT", (type, x) => ConvertFunction(type, x, null), true);
-            this.connection.CreateFunction<string, object, object, object>("CONVERT", (type, x, style) => ConvertFunction(type, x, style), true);
-            this.connection.CreateFunction<object, object>("LEN", x => x == null || x is DBNull ? null : (object)(long)Convert.ToString(x, CultureInfo.InvariantCulture).TrimEnd(' ').Length, true);
-        }
-
-        /// <summary>
-        /// Reads a stored date ('yyyy-MM-dd[ HH:mm:ss]' text); null when it is not one.
-        /// </summary>
-        private static DateTime? ParseDate(object value)
-        {
-            if (value is string text && DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date))
-            {
-                return date;
-            }
-
-            return null;
-        }
-
-        /// <summary>
-        /// DATEDIFF: the number of unit boundaries crossed from a to b.
-        /// </summary>
-        private static object DateDiff(string unit, DateTime a, DateTime b)
-        {
-            long days = (long)(b.Date - a.Date).TotalDays;
-            switch (unit.ToLowerInvariant())
-            {
-                case "year": case "yy": case "yyyy":
-                    return (long)(b.Year - a.Year);
-                case "quarter": case "qq": case "q":
-                    return (long)((b.Year - a.Year) * 4 + (b.Month - 1) / 3 - (a.Month - 1) / 3);
-                case "month": case "mm": case "m":
-                    return (long)((b.Year - a.Year) * 12 + b.Month - a.Month);
-                case "week": case "wk": case "ww":
-                    return (long)((b.Date.AddDays(-(int)b.DayOfWeek) - a.Date.AddDays(-(int)a.DayOfWeek)).TotalDays / 7);
-                case "hour": case "hh":
-                    return days * 24 + b.Hour - a.Hour;
-                case "minute": case "mi": case "n":
-                    return (days * 24 + b.Hour - a.Hour) * 60 + b.Minute - a.Minute;
-                case "second": case "ss": case "s":
-                    return ((days * 24 + b.Hour - a.Hour) * 60 + b.Minute - a.Minute) * 60 + b.Second - a.Second;
-                default:
-                    return days;
-            }
-        }
-
-        /// <summary>
-        /// DATEADD: the date moved by n units.
-        /// </summary>
-        private static DateTime DateAdd(string unit, double n, DateTime date)
-        {
-            switch (unit.ToLowerInvariant())
-            {
-                case "year": case "yy": case "yyyy":
-                    return date.AddYears((int)n);
-                case "quarter": case "qq": case "q":
-                    return date.AddMonths(3 * (int)n);
-                case "month": case "mm": case "m":
-                    return date.AddMonths((int)n);
-                case "week": case "wk": case "ww":
-                    return date.AddDays(7 * (int)n);
-                case "hour": case "hh":
-                    return date.AddHours((int)n);
-                case "minute": case "mi": case "n":
-                    return date.AddMinutes((int)n);
-                case "second": case "ss": case "s":
-                    return date.AddSeconds((int)n);
-                default:
-                    return date.AddDays((int)n);
-            }
-        }
-
-        /// <summary>
-        /// DATEPART: one field of the date.
-        /// </summary>
-        private static object DatePart(string unit, DateTime date)
-        {
-            switch (unit.ToLowerInvariant())
-            {
-                case "year": case "yy": case "yyyy":
-                    return (long)date.Year;
-                case "quarter": case "qq": case "q":
-                    return (long)((date.Month - 1) / 3 + 1);
-                case "month": case "mm": case "m":
-                    return (long)date.Month;
-                case "dayofyear": case "dy": case "y":
-                    return (long)date.DayOfYear;
-                case "weekday": case "dw":
-                    return (long)date.DayOfWeek + 1;
-                case "hour": case "hh":
-                    return (long)date.Hour;
-                case "minute": case "mi": case "n":
-                    return (long)date.Minute;
-                case "second": case "ss": case "s":
-                    return (long)date.Second;
-                default:
-                    return (long)date.Day;
-            }
-        }
-
-        /// <summary>
-        /// CONVERT(type, x[, style]): to text (dates in the style's layout, 20/120 being
-        /// 'yyyy-MM-dd HH:mm:ss'), to a number, or to a date.
-        /// </summary>
-        private static object ConvertFunction(string type, object x, object style)
-        {
-            if (x == null || x is DBNull)
-            {
-                return null;
-            }
-
-            string t = type.ToLowerInvariant();
-            if (t.Contains("char") || t.Contains("text"))
-            {
-                DateTime? date = x is string s && Regex.IsMatch(s, @"^\d{4}-\d{2}-\d{2}") ? ParseDate(x) : null;
-                if (!date.HasValue)
-                {
-                    return x is double d ? d.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(x, CultureInfo.InvariantCulture);
-                }
-
-                int code = style == null || style is DBNull ? 0 : Convert.ToInt32(style, CultureInfo.InvariantCulture);
-                string layout;
-                switch (code)
-                {
-                    case 1: layout = "MM/dd/yy"; break;
-                    case 101: layout = "MM/dd/yyyy"; break;
-                    case 3: layout = "dd/MM/yy"; break;
-                    case 103: layout = "dd/MM/yyyy"; break;
-                    case 104: layout = "dd.MM.yyyy"; break;
-                    case 108: layout = "HH:mm:ss"; break;
-                    case 112: layout = "yyyyMMdd"; break;
-                    case 23: layout = "yyyy-MM-dd"; break;
-                    case 21: case 121: layout = "yyyy-MM-dd HH:mm:ss.fff"; break;
-                    case 126: layout = "yyyy-MM-ddTHH:mm:ss"; break;
-                    case 0: case 100: layout = "MMM d yyyy h:mmtt"; break;
-                    default: layout = DateFormat; break;
-                }
-
-                return date.Value.ToString(layout, CultureInfo.InvariantCulture);
-            }
-
-            if (t.Contains("int") || t == "bit")
-            {
-                return Convert.ToInt64(Convert.ToDouble(x, CultureInfo.InvariantCulture));
-            }
-
-            if (t.Contains("date") || t.Contains("time"))
-            {
-                DateTime? date = ParseDate(x);
-                return date.HasValue ? date.Value.ToString(DateFormat, CultureInfo.InvariantCulture) : null;
-            }
-
-            return Convert.ToDouble(x, CultureInfo.InvariantCulture);
         }
 
         #endregion

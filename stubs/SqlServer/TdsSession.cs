@@ -18,8 +18,6 @@ namespace SqlServerStandIn
     {
         #region Constants
 
-        private const byte PacketReply = 0x04;
-        private static readonly bool Trace = Environment.GetEnvironmentVariable("SQLSERVER_STANDIN_TRACE") == "1";
         private const int PacketSize = 4096;
 
         private const ushort DoneMore = 0x0001;
@@ -30,9 +28,6 @@ namespace SqlServerStandIn
         private const ushort CommandInsert = 0xC3;
         private const ushort CommandDelete = 0xC4;
         private const ushort CommandUpdate = 0xC5;
-
-        /// <summary>Collation sent with text columns and in the login (Latin1_General_CI_AS).</summary>
-        private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 
         #endregion
 
@@ -70,19 +65,9 @@ namespace SqlServerStandIn
                 {
                     this.client.NoDelay = true;
                     this.stream = this.client.GetStream();
-                    while (true)
+                    byte[] message;
+                    while ((message = this.ReadMessage(out byte type)) != null)
                     {
-                        byte[] message = this.ReadMessage(out byte type);
-                        if (message == null)
-                        {
-                            return;
-                        }
-
-                        if (Trace)
-                        {
-                            Console.Error.WriteLine("spid " + this.spid + ": message 0x" + type.ToString("X2") + ", " + message.Length + " bytes");
-                        }
-
                         byte[] reply;
                         try
                         {
@@ -91,19 +76,16 @@ namespace SqlServerStandIn
                         catch (Exception ex) when (!(ex is IOException))
                         {
                             // A message the stand-in cannot read still gets an answer.
-                            reply = Error(50000, ex.Message, type == 0x03 ? (byte)0xFE : (byte)0xFD);
+                            reply = Error(ex.Message, type == 0x03 ? (byte)0xFE : (byte)0xFD);
                         }
 
                         this.Send(reply);
                     }
                 }
             }
-            catch (IOException)
+            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
             {
                 // The client went away.
-            }
-            catch (ObjectDisposedException)
-            {
             }
         }
 
@@ -119,7 +101,8 @@ namespace SqlServerStandIn
                 case 0x10:
                     return LoginAck(message);
                 case 0x01:
-                    return this.Batch(message);
+                    int start = SkipAllHeaders(message);
+                    return this.Run(Encoding.Unicode.GetString(message, start, message.Length - start), null, false);
                 case 0x03:
                     return this.Rpc(message);
                 case 0x06:
@@ -141,15 +124,14 @@ namespace SqlServerStandIn
             byte[] header = new byte[8];
             while (true)
             {
-                if (!this.ReadExactly(header, 8))
+                if (!this.ReadExactly(header))
                 {
                     return null;
                 }
 
                 type = header[0];
-                int length = (header[2] << 8) | header[3];
-                byte[] body = new byte[Math.Max(0, length - 8)];
-                if (!this.ReadExactly(body, body.Length))
+                byte[] body = new byte[Math.Max(0, ((header[2] << 8) | header[3]) - 8)];
+                if (!this.ReadExactly(body))
                 {
                     return null;
                 }
@@ -162,12 +144,12 @@ namespace SqlServerStandIn
             }
         }
 
-        private bool ReadExactly(byte[] buffer, int count)
+        private bool ReadExactly(byte[] buffer)
         {
             int read = 0;
-            while (read < count)
+            while (read < buffer.Length)
             {
-                int n = this.stream.Read(buffer, read, count - read);
+                int n = this.stream.Read(buffer, read, buffer.Length - read);
                 if (n == 0)
                 {
                     return false;
@@ -188,10 +170,9 @@ namespace SqlServerStandIn
             do
             {
                 int chunk = Math.Min(PacketSize - 8, data.Length - offset);
-                bool last = offset + chunk >= data.Length;
                 byte[] packet = new byte[chunk + 8];
-                packet[0] = PacketReply;
-                packet[1] = (byte)(last ? 0x01 : 0x00);
+                packet[0] = 0x04;
+                packet[1] = (byte)(offset + chunk >= data.Length ? 0x01 : 0x00);
                 packet[2] = (byte)((chunk + 8) >> 8);
                 packet[3] = (byte)(chunk + 8);
                 packet[4] = (byte)(this.spid >> 8);
@@ -214,17 +195,12 @@ namespace SqlServerStandIn
         /// </summary>
         private static byte[] Prelogin()
         {
-            byte[] version = { 15, 0, 0x07, 0xD0, 0, 0 };
-            byte[][] options = { version, new byte[] { 0x02 }, new byte[] { 0x00 }, new byte[0], new byte[] { 0x00 } };
+            byte[][] options = { new byte[] { 15, 0, 0x07, 0xD0, 0, 0 }, new byte[] { 0x02 }, new byte[] { 0x00 }, new byte[0], new byte[] { 0x00 } };
             MemoryStream data = new MemoryStream();
             int offset = options.Length * 5 + 1;
             for (int i = 0; i < options.Length; i++)
             {
-                data.WriteByte((byte)i);
-                data.WriteByte((byte)(offset >> 8));
-                data.WriteByte((byte)offset);
-                data.WriteByte((byte)(options[i].Length >> 8));
-                data.WriteByte((byte)options[i].Length);
+                data.Write(new byte[] { (byte)i, (byte)(offset >> 8), (byte)offset, 0, (byte)options[i].Length }, 0, 5);
                 offset += options[i].Length;
             }
 
@@ -243,25 +219,17 @@ namespace SqlServerStandIn
         /// </summary>
         private static byte[] LoginAck(byte[] login)
         {
-            string database = "master";
-            if (login.Length >= 72)
-            {
-                int offset = BitConverter.ToUInt16(login, 68);
-                int chars = BitConverter.ToUInt16(login, 70);
-                if (chars > 0 && offset + chars * 2 <= login.Length)
-                {
-                    database = Encoding.Unicode.GetString(login, offset, chars * 2);
-                }
-            }
-
+            // The database name: offset and character count at 68 in the login record.
+            int offset = BitConverter.ToUInt16(login, 68);
+            int chars = BitConverter.ToUInt16(login, 70);
             TokenWriter w = new TokenWriter();
-            w.EnvChange(1, database, "master");
+            w.EnvChange(1, chars > 0 ? Encoding.Unicode.GetString(login, offset, chars * 2) : "master", "master");
 
             w.Byte(0xE3);
-            w.UInt16((ushort)(1 + 1 + Collation.Length + 1));
+            w.UInt16((ushort)(1 + 1 + TokenWriter.Collation.Length + 1));
             w.Byte(7);
-            w.Byte((byte)Collation.Length);
-            w.Bytes(Collation);
+            w.Byte((byte)TokenWriter.Collation.Length);
+            w.Bytes(TokenWriter.Collation);
             w.Byte(0);
 
             string program = "Microsoft SQL Server";
@@ -282,33 +250,14 @@ namespace SqlServerStandIn
         #region Batches and RPC
 
         /// <summary>
-        /// Runs a SQL batch (after its ALL_HEADERS).
-        /// </summary>
-        private byte[] Batch(byte[] message)
-        {
-            int start = SkipAllHeaders(message);
-            string text = Encoding.Unicode.GetString(message, start, message.Length - start);
-            return this.Run(text, null, false);
-        }
-
-        /// <summary>
-        /// Runs an RPC: sp_executesql with the statement, its declarations and the values.
+        /// Runs an RPC: sp_executesql (sent as proc id 10) with the statement, its declarations
+        /// and the values.
         /// </summary>
         private byte[] Rpc(byte[] message)
         {
             TdsReader r = new TdsReader(message, SkipAllHeaders(message));
             ushort nameLength = r.UInt16();
-            string procedure;
-            if (nameLength == 0xFFFF)
-            {
-                ushort id = r.UInt16();
-                procedure = id == 10 ? "sp_executesql" : "proc id " + id;
-            }
-            else
-            {
-                procedure = r.Text(nameLength);
-            }
-
+            string procedure = nameLength == 0xFFFF ? (r.UInt16() == 10 ? "sp_executesql" : "?") : r.Text(nameLength);
             r.UInt16();
             List<KeyValuePair<string, object>> parameters = new List<KeyValuePair<string, object>>();
             while (!r.AtEnd)
@@ -320,12 +269,10 @@ namespace SqlServerStandIn
 
             if (!procedure.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase) || parameters.Count == 0)
             {
-                return Error(2812, "Could not find stored procedure '" + procedure + "'.", 0xFE);
+                return Error("Could not find stored procedure '" + procedure + "'.", 0xFE);
             }
 
-            string statement = Convert.ToString(parameters[0].Value);
-            List<KeyValuePair<string, object>> values = parameters.Count > 2 ? parameters.GetRange(2, parameters.Count - 2) : null;
-            return this.Run(statement, values, true);
+            return this.Run(Convert.ToString(parameters[0].Value), parameters.GetRange(2, Math.Max(0, parameters.Count - 2)), true);
         }
 
         /// <summary>
@@ -334,11 +281,6 @@ namespace SqlServerStandIn
         /// </summary>
         private byte[] Run(string text, List<KeyValuePair<string, object>> parameters, bool rpc)
         {
-            if (Trace)
-            {
-                Console.Error.WriteLine("spid " + this.spid + ": " + text + (parameters == null ? string.Empty : " [" + string.Join(", ", parameters.ConvertAll(p => p.Key + "=" + p.Value)) + "]"));
-            }
-
             List<ResultSet> results;
             bool schemaOnly;
             try
@@ -347,7 +289,7 @@ namespace SqlServerStandIn
             }
             catch (SqlError error)
             {
-                return Error(error.Number, error.Message, rpc ? (byte)0xFE : (byte)0xFD);
+                return Error(error.Message, rpc ? (byte)0xFE : (byte)0xFD);
             }
 
             // The client counts affected rows only from DONE tokens whose command is not a SELECT.
@@ -358,25 +300,17 @@ namespace SqlServerStandIn
             for (int i = 0; i < results.Count; i++)
             {
                 ResultSet result = results[i];
-                ushort status = 0;
+                ushort status = DoneCount;
                 long count = result.RecordsAffected;
                 if (result.Columns != null)
                 {
                     w.ColMetadata(result.Columns);
-                    if (!schemaOnly)
+                    count = schemaOnly ? 0 : result.Rows.Count;
+                    status = schemaOnly ? (ushort)0 : DoneCount;
+                    foreach (object[] row in schemaOnly ? new List<object[]>() : result.Rows)
                     {
-                        foreach (object[] row in result.Rows)
-                        {
-                            w.Row(result.Columns, row);
-                        }
-
-                        status = DoneCount;
-                        count = result.Rows.Count;
+                        w.Row(result.Columns, row);
                     }
-                }
-                else
-                {
-                    status = DoneCount;
                 }
 
                 if (rpc || i < results.Count - 1)
@@ -404,13 +338,13 @@ namespace SqlServerStandIn
         /// <summary>
         /// ERROR token (class 16) followed by a DONE or DONEPROC with the error bit.
         /// </summary>
-        private static byte[] Error(int number, string message, byte doneToken)
+        private static byte[] Error(string message, byte doneToken)
         {
             TokenWriter w = new TokenWriter();
             string server = "SqlServerStandIn";
             w.Byte(0xAA);
             w.UInt16((ushort)(4 + 1 + 1 + 2 + message.Length * 2 + 1 + server.Length * 2 + 1 + 4));
-            w.Int32(number);
+            w.Int32(50000);
             w.Byte(1);
             w.Byte(16);
             w.UInt16((ushort)message.Length);
@@ -433,20 +367,11 @@ namespace SqlServerStandIn
         }
 
         /// <summary>
-        /// Offset after the ALL_HEADERS block of a batch or RPC message.
+        /// Offset after the ALL_HEADERS block (its UInt32 total length) of a batch or RPC message.
         /// </summary>
         private static int SkipAllHeaders(byte[] message)
         {
-            if (message.Length >= 4)
-            {
-                int total = BitConverter.ToInt32(message, 0);
-                if (total >= 4 && total <= message.Length)
-                {
-                    return total;
-                }
-            }
-
-            return 0;
+            return BitConverter.ToInt32(message, 0);
         }
 
         #endregion
@@ -459,8 +384,9 @@ namespace SqlServerStandIn
     /// </summary>
     internal sealed class TokenWriter
     {
+        /// <summary>Collation sent with text columns and in the login (Latin1_General_CI_AS).</summary>
+        public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
         private static readonly DateTime SqlEpoch = new DateTime(1900, 1, 1);
-        private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
         private readonly MemoryStream buffer = new MemoryStream();
 
         public byte[] ToArray()
@@ -526,38 +452,23 @@ namespace SqlServerStandIn
                 switch (column.Kind)
                 {
                     case SqlKind.Int:
-                        this.Byte(0x26);
-                        this.Byte(4);
-                        break;
-                    case SqlKind.BigInt:
-                        this.Byte(0x26);
-                        this.Byte(8);
+                        this.Bytes(new byte[] { 0x26, 4 });
                         break;
                     case SqlKind.Bit:
-                        this.Byte(0x68);
-                        this.Byte(1);
+                        this.Bytes(new byte[] { 0x68, 1 });
                         break;
                     case SqlKind.Float:
-                        this.Byte(0x6D);
-                        this.Byte(8);
+                        this.Bytes(new byte[] { 0x6D, 8 });
                         break;
                     case SqlKind.Money:
-                        this.Byte(0x6E);
-                        this.Byte(8);
-                        break;
-                    case SqlKind.Decimal:
-                        this.Byte(0x6A);
-                        this.Byte(DecimalLength(column.Precision));
-                        this.Byte(column.Precision);
-                        this.Byte(column.Scale);
+                        this.Bytes(new byte[] { 0x6E, 8 });
                         break;
                     case SqlKind.DateTime:
-                        this.Byte(0x6F);
-                        this.Byte(8);
+                        this.Bytes(new byte[] { 0x6F, 8 });
                         break;
                     default:
                         this.Byte(0xE7);
-                        this.UInt16(column.Long ? (ushort)0xFFFF : (ushort)8000);
+                        this.UInt16(8000);
                         this.Bytes(Collation);
                         break;
                 }
@@ -566,41 +477,32 @@ namespace SqlServerStandIn
             }
         }
 
-        /// <summary>ROW: each value in its column's type; length 0 (or 0xFFFF for text) is NULL.</summary>
+        /// <summary>ROW: each value in its column's type; length 0 (0xFFFF for text) is NULL.</summary>
         public void Row(List<ResultColumn> columns, object[] row)
         {
             this.Byte(0xD1);
             for (int i = 0; i < columns.Count; i++)
             {
-                ResultColumn column = columns[i];
                 object value = row[i];
                 if (value == null)
                 {
-                    if (column.Kind != SqlKind.NVarChar)
+                    if (columns[i].Kind == SqlKind.NVarChar)
                     {
-                        this.Byte(0);
-                    }
-                    else if (column.Long)
-                    {
-                        this.Bytes(BitConverter.GetBytes(ulong.MaxValue));
+                        this.UInt16(0xFFFF);
                     }
                     else
                     {
-                        this.UInt16(0xFFFF);
+                        this.Byte(0);
                     }
 
                     continue;
                 }
 
-                switch (column.Kind)
+                switch (columns[i].Kind)
                 {
                     case SqlKind.Int:
                         this.Byte(4);
-                        this.Int32(Convert.ToInt32(value));
-                        break;
-                    case SqlKind.BigInt:
-                        this.Byte(8);
-                        this.Bytes(BitConverter.GetBytes(Convert.ToInt64(value)));
+                        this.Int32((int)value);
                         break;
                     case SqlKind.Bit:
                         this.Byte(1);
@@ -616,62 +518,19 @@ namespace SqlServerStandIn
                         this.Int32((int)(units >> 32));
                         this.Int32((int)(uint)units);
                         break;
-                    case SqlKind.Decimal:
-                        decimal amount = (decimal)value;
-                        byte length = DecimalLength(column.Precision);
-                        BigInteger unscaled = new BigInteger(Math.Round(Math.Abs(amount) * Pow10(column.Scale)));
-                        byte[] magnitude = new byte[length - 1];
-                        byte[] raw = unscaled.ToByteArray(true, false);
-                        Buffer.BlockCopy(raw, 0, magnitude, 0, Math.Min(raw.Length, magnitude.Length));
-                        this.Byte(length);
-                        this.Byte(amount < 0 ? (byte)0 : (byte)1);
-                        this.Bytes(magnitude);
-                        break;
                     case SqlKind.DateTime:
                         DateTime date = (DateTime)value;
-                        uint ticks = (uint)Math.Min(25919999, Math.Round(date.TimeOfDay.TotalMilliseconds * 0.3));
                         this.Byte(8);
                         this.Int32((int)(date.Date - SqlEpoch).TotalDays);
-                        this.Bytes(BitConverter.GetBytes(ticks));
+                        this.Int32((int)Math.Min(25919999, Math.Round(date.TimeOfDay.TotalMilliseconds * 0.3)));
                         break;
                     default:
                         byte[] text = Encoding.Unicode.GetBytes((string)value);
-                        if (column.Long)
-                        {
-                            this.Bytes(BitConverter.GetBytes((ulong)text.Length));
-                            if (text.Length > 0)
-                            {
-                                this.Int32(text.Length);
-                                this.Bytes(text);
-                            }
-
-                            this.Int32(0);
-                        }
-                        else
-                        {
-                            this.UInt16((ushort)text.Length);
-                            this.Bytes(text);
-                        }
-
+                        this.UInt16((ushort)text.Length);
+                        this.Bytes(text);
                         break;
                 }
             }
-        }
-
-        private static byte DecimalLength(byte precision)
-        {
-            return precision <= 9 ? (byte)5 : precision <= 19 ? (byte)9 : precision <= 28 ? (byte)13 : (byte)17;
-        }
-
-        private static decimal Pow10(int scale)
-        {
-            decimal result = 1m;
-            for (int i = 0; i < scale; i++)
-            {
-                result *= 10m;
-            }
-
-            return result;
         }
     }
 
@@ -706,9 +565,7 @@ namespace SqlServerStandIn
 
         public ushort UInt16()
         {
-            ushort value = BitConverter.ToUInt16(this.data, this.position);
-            this.position += 2;
-            return value;
+            return BitConverter.ToUInt16(this.Bytes(2), 0);
         }
 
         public byte[] Bytes(int count)
@@ -726,28 +583,13 @@ namespace SqlServerStandIn
         }
 
         /// <summary>
-        /// Reads TYPE_INFO and the value that follows; returns int, long, bool, double, decimal,
-        /// DateTime, DateTimeOffset, TimeSpan, Guid, string, byte[] or null.
+        /// Reads TYPE_INFO and the value that follows, for the types System.Data.SqlClient sends:
+        /// INTN, BITN, FLTN, MONEYN, DATETIMN, DECIMALN/NUMERICN, NVARCHAR and NTEXT; returns int, long,
+        /// bool, double, decimal, DateTime, string or null.
         /// </summary>
         public object TypedValue()
         {
             byte type = this.Byte();
-            switch (type)
-            {
-                case 0x1F: return null;
-                case 0x30: return (int)this.Byte();
-                case 0x32: return this.Byte() != 0;
-                case 0x34: return (int)BitConverter.ToInt16(this.Bytes(2), 0);
-                case 0x38: return BitConverter.ToInt32(this.Bytes(4), 0);
-                case 0x7F: return BitConverter.ToInt64(this.Bytes(8), 0);
-                case 0x3B: return (double)BitConverter.ToSingle(this.Bytes(4), 0);
-                case 0x3E: return BitConverter.ToDouble(this.Bytes(8), 0);
-                case 0x3C: return Money(this.Bytes(8));
-                case 0x7A: return Money(this.Bytes(4));
-                case 0x3D: return DateTimeValue(this.Bytes(8));
-                case 0x3A: return DateTimeValue(this.Bytes(4));
-            }
-
             switch (type)
             {
                 case 0x26: // INTN
@@ -755,7 +597,6 @@ namespace SqlServerStandIn
                 case 0x6D: // FLTN
                 case 0x6E: // MONEYN
                 case 0x6F: // DATETIMN
-                case 0x24: // GUID
                 {
                     this.Byte();
                     int length = this.Byte();
@@ -774,18 +615,15 @@ namespace SqlServerStandIn
                         case 0x6D:
                             return length == 4 ? BitConverter.ToSingle(v, 0) : BitConverter.ToDouble(v, 0);
                         case 0x6E:
-                            return Money(v);
-                        case 0x6F:
-                            return DateTimeValue(v);
+                            return (((long)BitConverter.ToInt32(v, 0) << 32) | BitConverter.ToUInt32(v, 4)) / 10000m;
                         default:
-                            return new Guid(v);
+                            // DATETIME: days since 1900 and 1/300 s.
+                            return SqlEpoch.AddDays(BitConverter.ToInt32(v, 0)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(v, 4) / 0.3));
                     }
                 }
 
                 case 0x6A: // DECIMALN
                 case 0x6C: // NUMERICN
-                case 0x37: // DECIMAL
-                case 0x3F: // NUMERIC
                 {
                     this.Byte();
                     this.Byte();
@@ -797,129 +635,47 @@ namespace SqlServerStandIn
                     }
 
                     bool positive = this.Byte() == 1;
-                    BigInteger magnitude = new BigInteger(this.Bytes(length - 1), true, false);
-                    decimal value = (decimal)magnitude / (decimal)BigInteger.Pow(10, scale);
+                    decimal value = (decimal)new BigInteger(this.Bytes(length - 1), true, false) / (decimal)BigInteger.Pow(10, scale);
                     return positive ? value : -value;
                 }
 
-                case 0x28: // DATEN
+                case 0xE7: // NVARCHAR
                 {
-                    int length = this.Byte();
-                    return length == 0 ? null : (object)Date(this.Bytes(3), 0);
-                }
+                    ushort max = this.UInt16();
+                    this.Bytes(5);
+                    if (max != 0xFFFF)
+                    {
+                        ushort length = this.UInt16();
+                        return length == 0xFFFF ? null : Encoding.Unicode.GetString(this.Bytes(length));
+                    }
 
-                case 0x29: // TIMEN
-                case 0x2A: // DATETIME2N
-                case 0x2B: // DATETIMEOFFSETN
-                {
-                    int scale = this.Byte();
-                    int length = this.Byte();
-                    if (length == 0)
+                    // nvarchar(max): total length, then chunks of UInt32 length + data, ending with 0.
+                    if (BitConverter.ToUInt64(this.Bytes(8), 0) == ulong.MaxValue)
                     {
                         return null;
                     }
 
-                    byte[] v = this.Bytes(length);
-                    int timeLength = type == 0x29 ? length : type == 0x2A ? length - 3 : length - 5;
-                    byte[] timeBytes = new byte[8];
-                    Buffer.BlockCopy(v, 0, timeBytes, 0, timeLength);
-                    long units = BitConverter.ToInt64(timeBytes, 0);
-                    TimeSpan time = TimeSpan.FromTicks(units * (long)Math.Pow(10, 7 - scale));
-                    if (type == 0x29)
+                    MemoryStream chunks = new MemoryStream();
+                    int chunk;
+                    while ((chunk = BitConverter.ToInt32(this.Bytes(4), 0)) > 0)
                     {
-                        return time;
+                        chunks.Write(this.Bytes(chunk), 0, chunk);
                     }
 
-                    DateTime date = Date(v, timeLength) + time;
-                    if (type == 0x2A)
-                    {
-                        return date;
-                    }
-
-                    short offset = BitConverter.ToInt16(v, timeLength + 3);
-                    return new DateTimeOffset(date, TimeSpan.Zero).ToOffset(TimeSpan.FromMinutes(offset));
+                    return Encoding.Unicode.GetString(chunks.ToArray());
                 }
+            }
 
-                case 0xE7: // NVARCHAR
-                case 0xEF: // NCHAR
-                case 0xA7: // BIGVARCHAR
-                case 0xAF: // BIGCHAR
-                case 0xA5: // BIGVARBINARY
-                case 0xAD: // BIGBINARY
-                {
-                    ushort max = this.UInt16();
-                    if (type != 0xA5 && type != 0xAD)
-                    {
-                        this.Bytes(5);
-                    }
-
-                    byte[] raw;
-                    if (max == 0xFFFF)
-                    {
-                        ulong total = BitConverter.ToUInt64(this.Bytes(8), 0);
-                        if (total == ulong.MaxValue)
-                        {
-                            return null;
-                        }
-
-                        MemoryStream chunks = new MemoryStream();
-                        int chunk;
-                        while ((chunk = BitConverter.ToInt32(this.Bytes(4), 0)) > 0)
-                        {
-                            chunks.Write(this.Bytes(chunk), 0, chunk);
-                        }
-
-                        raw = chunks.ToArray();
-                    }
-                    else
-                    {
-                        ushort length = this.UInt16();
-                        if (length == 0xFFFF)
-                        {
-                            return null;
-                        }
-
-                        raw = this.Bytes(length);
-                    }
-
-                    if (type == 0xA5 || type == 0xAD)
-                    {
-                        return raw;
-                    }
-
-                    return type == 0xE7 || type == 0xEF ? Encoding.Unicode.GetString(raw) : Encoding.Latin1.GetString(raw);
-                }
+            if (type == 0x63)
+            {
+                // NTEXT, as the client sends a statement of more than 4000 characters: max length,
+                // collation, then the value's length (-1 = NULL) and data.
+                this.Bytes(4 + 5);
+                int length = BitConverter.ToInt32(this.Bytes(4), 0);
+                return length < 0 ? null : Encoding.Unicode.GetString(this.Bytes(length));
             }
 
             throw new NotSupportedException("Parameter type 0x" + type.ToString("X2") + " is not supported by the stand-in.");
-        }
-
-        /// <summary>MONEY (8 bytes: high, low) or SMALLMONEY (4 bytes), in units of 1/10000.</summary>
-        private static decimal Money(byte[] v)
-        {
-            long units = v.Length == 4
-                ? BitConverter.ToInt32(v, 0)
-                : ((long)BitConverter.ToInt32(v, 0) << 32) | BitConverter.ToUInt32(v, 4);
-            return units / 10000m;
-        }
-
-        /// <summary>DATETIME (days since 1900 and 1/300 s) or SMALLDATETIME (days and minutes).</summary>
-        private static DateTime DateTimeValue(byte[] v)
-        {
-            if (v.Length == 4)
-            {
-                return SqlEpoch.AddDays(BitConverter.ToUInt16(v, 0)).AddMinutes(BitConverter.ToUInt16(v, 2));
-            }
-
-            DateTime day = SqlEpoch.AddDays(BitConverter.ToInt32(v, 0));
-            return day.AddMilliseconds(Math.Round(BitConverter.ToUInt32(v, 4) / 0.3));
-        }
-
-        /// <summary>DATE: three bytes, days since 0001-01-01.</summary>
-        private static DateTime Date(byte[] v, int offset)
-        {
-            int days = v[offset] | (v[offset + 1] << 8) | (v[offset + 2] << 16);
-            return DateTime.MinValue.AddDays(days);
         }
     }
 

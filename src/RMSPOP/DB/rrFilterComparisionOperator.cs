@@ -1,7 +1,7 @@
 namespace MELDADEX.RMSPOP.DB
 {
     /// <summary>
-    /// Comparison of a filter condition (see rrFilterCondition for the SQL each one gives).
+    /// Comparison of a filter condition (SqlSelect.FillReport writes its SQL).
     /// </summary>
     public enum rrFilterComparisionOperator
     {

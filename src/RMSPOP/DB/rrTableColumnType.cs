@@ -1,8 +1,8 @@
 namespace MELDADEX.RMSPOP.DB
 {
     /// <summary>
-    /// Data type of a report column. It decides how a filter value is shown and compared: Date and
-    /// DateTime columns filter by whole days (see rrFilterCondition).
+    /// Data type of a report column. It decides how a filter value is shown and compared: the upper
+    /// bound of a Date or DateTime filter includes that whole day (see SqlSelect.FillReport).
     /// </summary>
     public enum rrTableColumnType
     {
