@@ -111,7 +111,9 @@ namespace PerpetuumSoft.Reporting.Components
         /// </summary>
         public Form DesignTemplate()
         {
-            TemplateEditor editor = new TemplateEditor(this.DefaultTitle, this.TemplateText, text => this.TemplateText = text);
+            // A file template is titled by its path (its ReportName is often a placeholder).
+            string title = (this as FileReportSlot)?.FilePath ?? this.DefaultTitle;
+            TemplateEditor editor = new TemplateEditor(title, this.TemplateText, text => this.TemplateText = text);
             editor.Show(this.Manager?.OwnerForm);
             return editor;
         }
