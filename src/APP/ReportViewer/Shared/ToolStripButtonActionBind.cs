@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using PerpetuumSoft.Reporting.Windows.Forms;
 
@@ -20,21 +19,14 @@ namespace MELDADEX.APP.ReportViewer.Shared
         #region Constructors
 
         /// <summary>
-        /// Binds the given button. A null button gives a bind that never fires.
+        /// Binds the given button of a toolbars manager. A null button gives a bind that never fires.
         /// </summary>
-        /// <param name="tool">The toolbar button (may be null).</param>
         public ToolStripButtonActionBind(ButtonTool tool)
         {
             this.tool = tool;
-            if (this.tool == null)
+            if (this.tool != null && this.tool.ToolbarsManager != null)
             {
-                return;
-            }
-
-            // The manager is known once the tool belongs to it; until then, look again when idle.
-            if (!this.TrySubscribe())
-            {
-                Application.Idle += this.Application_Idle;
+                this.tool.ToolbarsManager.ToolClick += this.Manager_ToolClick;
             }
         }
 
@@ -43,44 +35,14 @@ namespace MELDADEX.APP.ReportViewer.Shared
         #region Event handlers
 
         /// <summary>
-        /// Subscribes to the tool's manager as soon as the tool has one.
-        /// </summary>
-        private void Application_Idle(object sender, EventArgs e)
-        {
-            if (this.TrySubscribe())
-            {
-                Application.Idle -= this.Application_Idle;
-            }
-        }
-
-        /// <summary>
         /// Runs the bound action when the clicked tool has this button's key.
         /// </summary>
         private void Manager_ToolClick(object sender, ToolClickEventArgs e)
         {
-            if (e.Tool != null && string.Equals(e.Tool.Key, this.tool.Key, StringComparison.Ordinal))
+            if (e.Tool != null && e.Tool.Key == this.tool.Key)
             {
                 this.OnExecute();
             }
-        }
-
-        #endregion
-
-        #region Helpers
-
-        /// <summary>
-        /// Subscribes to the ToolClick of the tool's manager; false while the tool has none.
-        /// </summary>
-        private bool TrySubscribe()
-        {
-            UltraToolbarsManager toolbarsManager = this.tool.ToolbarsManager;
-            if (toolbarsManager == null)
-            {
-                return false;
-            }
-
-            toolbarsManager.ToolClick += this.Manager_ToolClick;
-            return true;
         }
 
         #endregion
