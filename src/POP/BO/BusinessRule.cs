@@ -73,11 +73,8 @@ namespace MELDADEX.POP.BO
     /// </summary>
     public class BusinessShared
     {
-        private readonly BusinessRule br;
-
         public BusinessShared(BusinessRule br)
         {
-            this.br = br;
             this.Currency = new CurrencyList(br);
         }
 
