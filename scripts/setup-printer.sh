@@ -3,6 +3,6 @@
 # pages land as PDF files in ~/PDF.
 set -euo pipefail
 pgrep -x cupsd >/dev/null || cupsd
-for i in $(seq 1 50); do lpstat -r >/dev/null 2>&1 && break; sleep 0.2; done
+for i in $(seq 1 100); do lpstat -r 2>/dev/null | grep -q "is running" && break; sleep 0.2; done
 lpadmin -p PDF -v cups-pdf:/ -E -P /usr/share/ppd/cups-pdf/CUPS-PDF_noopt.ppd
 lpadmin -d PDF
