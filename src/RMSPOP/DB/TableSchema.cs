@@ -53,10 +53,6 @@ namespace MELDADEX.RMSPOP.DB
         /// <exception cref="ArgumentException">The file has no table with this key.</exception>
         public void AddColumns(rrTable table, string key)
         {
-            if (table == null)
-            {
-                throw new ArgumentNullException("table");
-            }
             List<rrTableColumn> lstColumns;
             if (key == null || !this.Tables.TryGetValue(key, out lstColumns))
             {
@@ -98,12 +94,7 @@ namespace MELDADEX.RMSPOP.DB
                 foreach (XElement xCol in xTable.Elements("Column"))
                 {
                     string strName = (string)xCol.Attribute("Name");
-                    string strType = (string)xCol.Attribute("Type") ?? "String";
-                    rrTableColumnType eType;
-                    if (string.IsNullOrEmpty(strName) || !Enum.TryParse(strType, true, out eType) || !Enum.IsDefined(typeof(rrTableColumnType), eType))
-                    {
-                        throw new FormatException("Bad column '" + strName + "' (type '" + strType + "') of table '" + strKey + "' in " + path + ".");
-                    }
+                    rrTableColumnType eType = (rrTableColumnType)Enum.Parse(typeof(rrTableColumnType), (string)xCol.Attribute("Type") ?? "String", true);
                     lstColumns.Add(new rrTableColumn(strName, (string)xCol.Attribute("Title"), eType, (string)xCol.Attribute("Table"), (string)xCol.Attribute("Field")));
                 }
                 dicTables.Add(strKey, lstColumns);
