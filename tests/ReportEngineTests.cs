@@ -124,10 +124,11 @@ namespace MELDADEX.POP.RP.Tests
             this.main.ReportMgt.Output = ReportEngineOutput.Report;
             TestEnvironment.AnswerNextDialog<frmFilter>(null, DialogResult.OK);
             Answer(f => f.Text == "Print", null, DialogResult.OK);
-            this.main.RunReport("CONFIG_SHIP");
+            this.main.RunReport("ORDER_PO");
 
-            string text = this.WaitForPrint("Ship Methods");
-            Assert.Contains("FEDEX", text);
+            string text = this.WaitForPrint("PO-0001");
+            Assert.Contains("774.40", text);
+            Assert.Contains("Page 1 of 1", text);
             Assert.Empty(Application.OpenForms.OfType<frmReport>());
         }
 

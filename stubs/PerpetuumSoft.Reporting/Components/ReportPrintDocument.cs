@@ -64,6 +64,15 @@ namespace PerpetuumSoft.Reporting.Components
             base.OnPrintPage(e);
             Page page = this.printed.Pages[this.pageIndex];
             RectangleF bounds = e.MarginBounds;
+
+            // Mono's printer graphics (shared by all pages) places and sizes text in points whatever
+            // its page unit: scale the 1/100 inch coordinates to points.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                e.Graphics.ResetTransform();
+                e.Graphics.ScaleTransform(0.72f, 0.72f);
+            }
+
             int widest = Math.Max(40, this.printed.Lines.Select(line => line.Text.Length).DefaultIfEmpty(0).Max());
 
             // 10 pt unless the widest line needs smaller (a monospaced character is about 0.6 em wide;
