@@ -682,17 +682,19 @@ namespace MELDADEX.POP.RP
         case "emailButton":
           try
           {
-            frmMailExport frmMailExport = new frmMailExport(this.reportSource);
-            if (frmMailExport.ShowDialog() != DialogResult.OK)
-              break;
-            // Listeners on the session tell this event apart by Sender "email". Params carries the
-            // file name chosen in the mail dialog.
-            ToolButtonEventArgs e1 = new ToolButtonEventArgs()
+            using (frmMailExport frmMailExport = new frmMailExport(this.reportSource))
             {
-              Sender = (object) "email",
-              Params = (object) frmMailExport.ExportFileName
-            };
-            GateWay.Session.RaiseEventToolButtonClicked(e1);
+              if (frmMailExport.ShowDialog() != DialogResult.OK)
+                break;
+              // Listeners on the session tell this event apart by Sender "email". Params carries
+              // the file name chosen in the mail dialog.
+              ToolButtonEventArgs e1 = new ToolButtonEventArgs()
+              {
+                Sender = (object) "email",
+                Params = (object) frmMailExport.ExportFileName
+              };
+              GateWay.Session.RaiseEventToolButtonClicked(e1);
+            }
             break;
           }
           catch (ValidationException ex)

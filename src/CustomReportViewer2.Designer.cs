@@ -813,8 +813,8 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
                     }
                    break;
                 case "emailButton":
-                    MELDADEX.APP.ReportViewer.Shared.frmMailExport ObjME = new MELDADEX.APP.ReportViewer.Shared.frmMailExport(this.reportSource);
-                    ObjME.ShowDialog(); 
+                    using (MELDADEX.APP.ReportViewer.Shared.frmMailExport ObjME = new MELDADEX.APP.ReportViewer.Shared.frmMailExport(this.reportSource))
+                        ObjME.ShowDialog();
                     break;
         }
         }

@@ -370,7 +370,7 @@ namespace MELDADEX.POP.RP
             PerpetuumSoft.Reporting.DOM.Document neWdoc = inlineReportSlot.LoadReport();
 
             SqlDataSource dataSource = null;
-            string selectQuery = null;
+            string selectQuery = string.Empty;
 
             // Custom Report 2013-06-06
             foreach (DocumentDataSource ds in neWdoc.DataSources)

@@ -45,7 +45,7 @@ namespace MELDADEX.POP.RP
             if (GetRM().BRule.Session.Store.TaxSystem == MELDADEX.APP.Core.Shared.Contracts.TaxSystemEnum.VAT)
             {
                 str1 = " Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost ";
-                str2 = " (Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost)/ Transactionentry.Price ";
+                str2 = " (Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost)/ NULLIF(Transactionentry.Price, 0) ";
             }
 
             else
@@ -57,22 +57,22 @@ namespace MELDADEX.POP.RP
                 if (GetRM().BRule.Configuration.TaxonReturn && GetRM().BRule.Configuration.TaxonSell)
                 {
                     str1 = " ( Transactionentry.Price - Transactionentry.salestax ) - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ) ";
-                    str2 = " ( (Transactionentry.Price- Transactionentry.salestax )  -( RRBB_ItemSerialProperties.ActualCost-TE.salestax ))/ (Transactionentry.Price - Transactionentry.salestax )  ";
+                    str2 = " ( (Transactionentry.Price- Transactionentry.salestax )  -( RRBB_ItemSerialProperties.ActualCost-TE.salestax ))/ NULLIF(Transactionentry.Price - Transactionentry.salestax, 0)  ";
                 }
                 else if (!GetRM().BRule.Configuration.TaxonReturn && GetRM().BRule.Configuration.TaxonSell)
                 {
                     str1 = " ( Transactionentry.Price - Transactionentry.salestax ) - RRBB_ItemSerialProperties.ActualCost ";
-                    str2 = " (( Transactionentry.Price - Transactionentry.salestax )- RRBB_ItemSerialProperties.ActualCost)/ ( Transactionentry.Price - Transactionentry.salestax )";
+                    str2 = " (( Transactionentry.Price - Transactionentry.salestax )- RRBB_ItemSerialProperties.ActualCost)/ NULLIF(Transactionentry.Price - Transactionentry.salestax, 0)";
                 }
                 else if (GetRM().BRule.Configuration.TaxonReturn && !GetRM().BRule.Configuration.TaxonSell)
                 {
                     str1 = " Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax )";
-                    str2 = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ))/ Transactionentry.Price ";
+                    str2 = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ))/ NULLIF(Transactionentry.Price, 0) ";
                 }
                 else if (!GetRM().BRule.Configuration.TaxonReturn && !GetRM().BRule.Configuration.TaxonSell)
                 {
                     str1 = " Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost ";
-                    str2 = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost))/ Transactionentry.Price ";
+                    str2 = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost))/ NULLIF(Transactionentry.Price, 0) ";
                 }
             }
 

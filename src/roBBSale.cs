@@ -38,7 +38,7 @@ class roBBSale : roBase
 		if (istaxinc)
 		{
 			profitloss = " Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost ";
-			profitlosspercentage = " (Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost)/ Transactionentry.Price ";
+			profitlosspercentage = " (Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost)/ NULLIF(Transactionentry.Price, 0) ";
 		}
 		else
 		{
@@ -48,26 +48,26 @@ class roBBSale : roBase
 			if(GetRM().BRule.Configuration.TaxonReturn & GetRM().BRule.Configuration.TaxonSell)
 			{
 				profitloss = " ( Transactionentry.Price - Transactionentry.salestax ) - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ) ";
-				profitlosspercentage = " ( (Transactionentry.Price- Transactionentry.salestax )  -( RRBB_ItemSerialProperties.ActualCost-TE.salestax ))/ (Transactionentry.Price - Transactionentry.salestax )  ";
+				profitlosspercentage = " ( (Transactionentry.Price- Transactionentry.salestax )  -( RRBB_ItemSerialProperties.ActualCost-TE.salestax ))/ NULLIF(Transactionentry.Price - Transactionentry.salestax, 0)  ";
 				
 			}
 			else if(!GetRM().BRule.Configuration.TaxonReturn & GetRM().BRule.Configuration.TaxonSell)
 			{
 				profitloss = " ( Transactionentry.Price - Transactionentry.salestax ) - RRBB_ItemSerialProperties.ActualCost ";
-				profitlosspercentage = " (( Transactionentry.Price - Transactionentry.salestax )- RRBB_ItemSerialProperties.ActualCost)/ ( Transactionentry.Price - Transactionentry.salestax )";
+				profitlosspercentage = " (( Transactionentry.Price - Transactionentry.salestax )- RRBB_ItemSerialProperties.ActualCost)/ NULLIF(Transactionentry.Price - Transactionentry.salestax, 0)";
 				
 			}
 			else if(GetRM().BRule.Configuration.TaxonReturn & !GetRM().BRule.Configuration.TaxonSell)
 			{
 				profitloss = " Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax )";
-				profitlosspercentage = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ))/ Transactionentry.Price ";
+				profitlosspercentage = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ))/ NULLIF(Transactionentry.Price, 0) ";
 			
 				
 			}
 			else
 			{
 				profitloss = " Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost ";
-				profitlosspercentage = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost))/ Transactionentry.Price ";
+				profitlosspercentage = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost))/ NULLIF(Transactionentry.Price, 0) ";
 			}
 		}
 

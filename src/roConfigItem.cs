@@ -84,7 +84,6 @@ namespace MELDADEX.POP.RP
 														"POA_Item.PurchUOMID1, POA_Item.PurchQtyUOM1, POA_Item.PurchUOMID2, POA_Item.PurchQtyUOM2, POA_Item.PurchUOMID3, POA_Item.PurchQtyUOM3, " +
 														"POA_Item.LastUpdated " +
 														"FROM Item A " +
-														" LEFT OUTER JOIN [ALIAS] ON A.ID = ALIAS.ITEMID " +
 														"LEFT OUTER JOIN POA_Item ON A.ID = POA_Item.ID " +
 														"LEFT OUTER JOIN Category ON A.CategoryID = Category.ID " +
                                "LEFT OUTER JOIN Department ON A.DepartmentID = Department.ID " +

@@ -40,7 +40,7 @@ namespace MELDADEX.POP.RP
             RefreshTableView();
         }
 
-        public override string ReportTitle { get { return MELDADEX.APP.Resources.AppResource.RPT_PURCHASE_ORDERS_DETAIL; } }
+        public override string ReportTitle { get { return REPORT_TITLE; } }
         public override string TemplateName { get { return TEMPLATE_NAME; } }
 
         protected override RMS.rrTableView GetTableView()
@@ -50,8 +50,8 @@ namespace MELDADEX.POP.RP
             // EntryType decides where EntryCode comes from: 1 is an item class, 2 an item and 3 a
             // charge. Any other value gives NULL. The ItemClass, Item and POA_Charge joins carry
             // the same EntryType test, so at most one of them matches a line. ItemType is 0 for
-            // anything but an item. MQP is NULL when the supplier has no SUPPLIERLIST row for the
-            // entry.
+            // anything but an item. MQP is NULL for lines other than items and when the supplier
+            // has no SUPPLIERLIST row for the item.
             RMS.rrQuery qry = new RMS.rrQuery(
                     "A.Number, A.LineType, A.LineNumber AS LineSort, A.EntryType, " +
                         "CASE WHEN (A.EntryType = 1) " +
@@ -83,7 +83,7 @@ namespace MELDADEX.POP.RP
                         "FROM POD_OrderEntryVw A " +
                         "LEFT OUTER JOIN Supplier ON A.SupplierID = Supplier.ID " +
                         "LEFT OUTER JOIN SUPPLIERLIST SL ON " +
-                        "A.SUPPLIERID=SL.SUPPLIERID AND A.ENTRYID= SL.ITEMID " +
+                        "A.SUPPLIERID=SL.SUPPLIERID AND A.ENTRYID= SL.ITEMID AND A.EntryType = 2 " +
                         "LEFT OUTER JOIN Currency ON A.CurrencyID = Currency.ID " +
                         "LEFT OUTER JOIN POA_PayTerm ON A.PayTermID = POA_PayTerm.ID " +
                         "LEFT OUTER JOIN POA_ShipVia ON A.ShipViaID = POA_ShipVia.ID " +

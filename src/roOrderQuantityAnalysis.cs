@@ -65,9 +65,8 @@ namespace MELDADEX.POP.RP
                     " LEFT OUTER JOIN ItemClass ON POD_OrderEntry.EntryID = ItemClass.ID AND POD_OrderEntry.EntryType = 1 " +
                     "LEFT OUTER JOIN Item ON POD_OrderEntry.EntryID = Item.ID AND POD_OrderEntry.EntryType = 2 " +
                     "LEFT OUTER JOIN POA_Charge ON POD_OrderEntry.EntryID = POA_Charge.ID AND POD_OrderEntry.EntryType = 3 ");
-            // Only purchase orders (DocType 0) are shown, whatever DocType was passed to the
-            // constructor.
-            qry.Filters = "(A.DocType = 0)"; tab = new RMS.rrTable(TEMPLATE_NAME, REPORT_TITLE, "ID");
+            // Only documents of the type given to the constructor are shown (purchase orders by default).
+            qry.Filters = "(A.DocType = " + (int)this.DocType + ")"; tab = new RMS.rrTable(TEMPLATE_NAME, REPORT_TITLE, "ID");
 
             Manager.BRule.TableSchema.AddColumns(tab, "CostAnalysis");
             tabView = new RMS.rrTableView(tab);

@@ -9,7 +9,7 @@ namespace MELDADEX.POP.RP
     /// </summary>
     public class roOrderTimeDelay : roBase
     {
-        public string REPORT_TITLE = "Purchase Orders Time Dealy";
+        public string REPORT_TITLE = MELDADEX.APP.Resources.AppResource.RPT_PURCHASE_ORDERS_TIME_DELAY;
         public string TEMPLATE_NAME = "TimeDelay";
         PurchaseOrderType DocType = PurchaseOrderType.PURCHASE_ORDER;
 
@@ -38,7 +38,7 @@ namespace MELDADEX.POP.RP
             RefreshTableView();
         }
 
-        public override string ReportTitle { get { return MELDADEX.APP.Resources.AppResource.RPT_PURCHASE_ORDERS_TIME_DELAY; } }
+        public override string ReportTitle { get { return REPORT_TITLE; } }
         public override string TemplateName { get { return TEMPLATE_NAME; } }
 
         protected override RMS.rrTableView GetTableView()
@@ -62,8 +62,8 @@ namespace MELDADEX.POP.RP
                         "LEFT OUTER JOIN Item ON POD_OrderEntry.EntryID = Item.ID AND POD_OrderEntry.EntryType = 2 " +
                         "LEFT OUTER JOIN POA_Charge ON POD_OrderEntry.EntryID = POA_Charge.ID AND POD_OrderEntry.EntryType = 3");
 
-            // Only DocType 0 rows are returned, regardless of the type given to the constructor.
-            qry.Filters = "(A.DocType = 0)";
+            // Only rows of the type given to the constructor are returned (purchase orders by default).
+            qry.Filters = "(A.DocType = " + (int)this.DocType + ")";
             tab = new RMS.rrTable(TEMPLATE_NAME, REPORT_TITLE, "ID");
 
             Manager.BRule.TableSchema.AddColumns(tab, "TIMEDELAY");

@@ -37,10 +37,10 @@ namespace MELDADEX.POP.RP
             RMS.rrTable tab;
             RMS.rrTableView tabView;
             RMS.rrQuery qry = new RMS.rrQuery(
-                "A.ID, A.OrderID, A.Number AS OrderNumber, A.SupplierID, " +
+                "A.ID, A.OrderID, A.Number, A.SupplierID, " +
         "Supplier.Code AS SupplierCode, Supplier.SupplierName, A.OrderDate, " +
         "A.RequiredDate, A.SupplierDocNo, A.EntryID AS ItemID, Item.ItemLookupCode, Item.ItemType, " +
-        "A.OrderNumber AS ItemOrderNo, A.Description, A.UOMID, POA_UOM.Code AS UOMCode, A.Quantity, " +
+        "A.OrderNumber, A.Description, A.UOMID, POA_UOM.Code AS UOMCode, A.Quantity, " +
                 "A.QtyReceived, A.QtyInvoiced, A.QtyPerUOM, A.UnitCost, A.LineDiscRate " +
         "FROM POD_OrderEntryVw A " +
         "LEFT OUTER JOIN Supplier ON A.SupplierID = Supplier.ID " +

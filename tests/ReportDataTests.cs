@@ -107,6 +107,21 @@ namespace MELDADEX.POP.RP.Tests
             Assert.Equal(new[] { phone, ring, 0 }, profit.Select(p => Math.Round(p, 2)).ToArray());
         }
 
+        [Fact]
+        public void ReportsListEachLineOnceUnderItsOwnColumns()
+        {
+            // DRILL-100 has two aliases.
+            roBase items = new ReportMgt(TestEnvironment.CreateBusinessRule()).Broker.Create("CONFIG_ITEM");
+            Assert.True(items.GetData());
+            Assert.Equal(Values(items, "ItemLookupCode").Distinct(), Values(items, "ItemLookupCode"));
+
+            roBase enquiry = new ReportMgt(TestEnvironment.CreateBusinessRule()).Broker.Create("ORDER_ENQ");
+            Assert.True(enquiry.GetData());
+            DataRow drill = enquiry.Storage.Tables[0].Rows.Cast<DataRow>().First(r => (string)r["ItemLookupCode"] == "DRILL-100");
+            Assert.Equal("PO-0001", drill["Number"]);
+            Assert.Equal("ACME-DR18", drill["OrderNumber"]);
+        }
+
         private static DataTable Fill(string query, string sortColumn, params rrFilterCondition[] conditions)
         {
             rrTableView view = new rrTableView(new rrTable("T", "T", "ID"));

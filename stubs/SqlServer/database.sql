@@ -292,7 +292,8 @@ CREATE TABLE Alias (
 
 INSERT INTO Alias (ID, ItemID, Alias) VALUES
     (1, 1, 'DRL100'),
-    (2, 4, 'USBC1M');
+    (2, 4, 'USBC1M'),
+    (3, 1, 'DRL18V');
 
 CREATE TABLE POA_Item (
     ID INTEGER PRIMARY KEY,
