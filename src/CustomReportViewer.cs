@@ -81,7 +81,7 @@ namespace MELDADEX.POP.RP
     /// </summary>
     private void InitializeComponent()
     {
-      this.components = (IContainer) new System.ComponentModel.Container();
+      this.components = new System.ComponentModel.Container();
       ComponentResourceManager resources = new ComponentResourceManager(typeof(CustomReportViewer));
       ExtraParameters extraParameters1 = new ExtraParameters();
       ExtraParameters extraParameters2 = new ExtraParameters();
@@ -249,16 +249,16 @@ namespace MELDADEX.POP.RP
       this.reportViewer.PageIndex = 0;
       this.reportViewer.ShowToolBar = false;
       this.reportViewer.Size = new Size(801, 301);
-      this.reportViewer.SplashForm = (Type) null;
+      this.reportViewer.SplashForm = null;
       this.reportViewer.TabIndex = 1;
       this.reportViewer.ViewMode = PerpetuumSoft.Reporting.View.ViewMode.ContinuousPage;
       this.reportViewer.ViewObjectClick += new ReportViewEventHandler(this.OnReportViewer_ViewObjectClick);
       this.reportViewer.Load += new EventHandler(this.ReportViewer_Load);
-      this.pdfExportFilter.ChangePermissionsPassword = (string) null;
+      this.pdfExportFilter.ChangePermissionsPassword = null;
       this.pdfExportFilter.Compress = true;
       this.pdfExportFilter.ExtraParameters = extraParameters1;
       this.pdfExportFilter.ImageQuality = 75;
-      this.pdfExportFilter.UserPassword = (string) null;
+      this.pdfExportFilter.UserPassword = null;
       this.htmlExportFilter.ExtraParameters = extraParameters2;
       this.excelExportFilter.ExtraParameters = extraParameters3;
       this.excelExportFilter.WithoutPageBreaks = false;
@@ -272,7 +272,7 @@ namespace MELDADEX.POP.RP
       this.dockAreaLeft.Size = new Size(0, 301);
       this.dockAreaLeft.ToolbarsManager = this.toolbarsManager;
       this.toolbarsManager.DesignerFlags = 1;
-      this.toolbarsManager.DockWithinContainer = (ContainerControl) this;
+      this.toolbarsManager.DockWithinContainer = this;
       this.toolbarsManager.ImageListSmall = this.imageList;
       this.toolbarsManager.ShowFullMenusDelay = 500;
       ultraToolbar.DockedColumn = 0;
@@ -281,36 +281,36 @@ namespace MELDADEX.POP.RP
       ultraToolbar.FloatingSize = new Size(753, 22);
       ultraToolbar.NonInheritedTools.AddRange(new ToolBase[30]
       {
-        (ToolBase) buttonTool1,
-        (ToolBase) buttonTool2,
-        (ToolBase) buttonTool3,
-        (ToolBase) buttonTool4,
-        (ToolBase) buttonTool5,
-        (ToolBase) buttonTool6,
-        (ToolBase) buttonTool7,
-        (ToolBase) buttonTool8,
-        (ToolBase) buttonTool9,
-        (ToolBase) buttonTool10,
-        (ToolBase) buttonTool11,
-        (ToolBase) buttonTool12,
-        (ToolBase) buttonTool13,
-        (ToolBase) buttonTool14,
-        (ToolBase) buttonTool15,
-        (ToolBase) buttonTool16,
-        (ToolBase) buttonTool17,
-        (ToolBase) buttonTool18,
-        (ToolBase) buttonTool19,
-        (ToolBase) buttonTool20,
-        (ToolBase) buttonTool21,
-        (ToolBase) buttonTool22,
-        (ToolBase) buttonTool23,
-        (ToolBase) buttonTool24,
-        (ToolBase) buttonTool25,
-        (ToolBase) buttonTool26,
-        (ToolBase) popupMenuTool1,
-        (ToolBase) buttonTool27,
-        (ToolBase) buttonTool28,
-        (ToolBase) buttonTool29
+        buttonTool1,
+        buttonTool2,
+        buttonTool3,
+        buttonTool4,
+        buttonTool5,
+        buttonTool6,
+        buttonTool7,
+        buttonTool8,
+        buttonTool9,
+        buttonTool10,
+        buttonTool11,
+        buttonTool12,
+        buttonTool13,
+        buttonTool14,
+        buttonTool15,
+        buttonTool16,
+        buttonTool17,
+        buttonTool18,
+        buttonTool19,
+        buttonTool20,
+        buttonTool21,
+        buttonTool22,
+        buttonTool23,
+        buttonTool24,
+        buttonTool25,
+        buttonTool26,
+        popupMenuTool1,
+        buttonTool27,
+        buttonTool28,
+        buttonTool29
       });
       ultraToolbar.Settings.AllowCustomize = DefaultableBoolean.False;
       ultraToolbar.Settings.AllowDockBottom = DefaultableBoolean.False;
@@ -324,103 +324,103 @@ namespace MELDADEX.POP.RP
       {
         ultraToolbar
       });
-      appearance1.Image = (object) 8;
+      appearance1.Image = 8;
       buttonTool30.SharedPropsInternal.AppearancesSmall.Appearance = appearance1;
       buttonTool30.SharedPropsInternal.Caption = "Print";
-      appearance2.Image = (object) 5;
+      appearance2.Image = 5;
       buttonTool31.SharedPropsInternal.AppearancesSmall.Appearance = appearance2;
       buttonTool31.SharedPropsInternal.Caption = "Open";
-      appearance3.Image = (object) 10;
+      appearance3.Image = 10;
       buttonTool32.SharedPropsInternal.AppearancesSmall.Appearance = appearance3;
       buttonTool32.SharedPropsInternal.Caption = "Save";
-      appearance4.Image = (object) 2;
+      appearance4.Image = 2;
       buttonTool33.SharedPropsInternal.AppearancesSmall.Appearance = appearance4;
       buttonTool33.SharedPropsInternal.Caption = "Export";
-      appearance5.Image = (object) 3;
+      appearance5.Image = 3;
       buttonTool34.SharedPropsInternal.AppearancesSmall.Appearance = appearance5;
       buttonTool34.SharedPropsInternal.Caption = "Find";
-      appearance6.Image = (object) 9;
+      appearance6.Image = 9;
       buttonTool35.SharedPropsInternal.AppearancesSmall.Appearance = appearance6;
       buttonTool35.SharedPropsInternal.Caption = "Refresh";
-      appearance7.Image = (object) 22;
+      appearance7.Image = 22;
       buttonTool36.SharedPropsInternal.AppearancesSmall.Appearance = appearance7;
       buttonTool36.SharedPropsInternal.Caption = "Edit";
-      appearance8.Image = (object) 7;
+      appearance8.Image = 7;
       buttonTool37.SharedPropsInternal.AppearancesSmall.Appearance = appearance8;
       buttonTool37.SharedPropsInternal.Caption = "Pan";
-      appearance9.Image = (object) 13;
+      appearance9.Image = 13;
       buttonTool38.SharedPropsInternal.AppearancesSmall.Appearance = appearance9;
       buttonTool38.SharedPropsInternal.Caption = "Dynamic";
-      appearance10.Image = (object) 14;
+      appearance10.Image = 14;
       buttonTool39.SharedPropsInternal.AppearancesSmall.Appearance = appearance10;
       buttonTool39.SharedPropsInternal.Caption = "zoomIn";
-      appearance11.Image = (object) 15;
+      appearance11.Image = 15;
       buttonTool40.SharedPropsInternal.AppearancesSmall.Appearance = appearance11;
       buttonTool40.SharedPropsInternal.Caption = "zoomOut";
-      appearance12.Image = (object) 16;
+      appearance12.Image = 16;
       buttonTool41.SharedPropsInternal.AppearancesSmall.Appearance = appearance12;
       buttonTool41.SharedPropsInternal.Caption = "rectangle";
-      appearance13.Image = (object) 24;
+      appearance13.Image = 24;
       buttonTool42.SharedPropsInternal.AppearancesSmall.Appearance = appearance13;
       buttonTool42.SharedPropsInternal.Caption = "whole";
-      appearance14.Image = (object) 23;
+      appearance14.Image = 23;
       buttonTool43.SharedPropsInternal.AppearancesSmall.Appearance = appearance14;
       buttonTool43.SharedPropsInternal.Caption = "width";
-      appearance15.Image = (object) 12;
+      appearance15.Image = 12;
       buttonTool44.SharedPropsInternal.AppearancesSmall.Appearance = appearance15;
       buttonTool44.SharedPropsInternal.Caption = "actual";
-      appearance16.Image = (object) 6;
+      appearance16.Image = 6;
       buttonTool45.SharedPropsInternal.AppearancesSmall.Appearance = appearance16;
       buttonTool45.SharedPropsInternal.Caption = "single";
-      appearance17.Image = (object) 21;
+      appearance17.Image = 21;
       buttonTool46.SharedPropsInternal.AppearancesSmall.Appearance = appearance17;
       buttonTool46.SharedPropsInternal.Caption = "continue";
-      appearance18.Image = (object) 17;
+      appearance18.Image = 17;
       buttonTool47.SharedPropsInternal.AppearancesSmall.Appearance = appearance18;
       buttonTool47.SharedPropsInternal.Caption = "first";
-      appearance19.Image = (object) 19;
+      appearance19.Image = 19;
       buttonTool48.SharedPropsInternal.AppearancesSmall.Appearance = appearance19;
       buttonTool48.SharedPropsInternal.Caption = "previous";
-      appearance20.Image = (object) 20;
+      appearance20.Image = 20;
       buttonTool49.SharedPropsInternal.AppearancesSmall.Appearance = appearance20;
       buttonTool49.SharedPropsInternal.Caption = "next";
-      appearance21.Image = (object) 18;
+      appearance21.Image = 18;
       buttonTool50.SharedPropsInternal.AppearancesSmall.Appearance = appearance21;
       buttonTool50.SharedPropsInternal.Caption = "last";
-      appearance22.Image = (object) 0;
+      appearance22.Image = 0;
       buttonTool51.SharedPropsInternal.AppearancesSmall.Appearance = appearance22;
       buttonTool51.SharedPropsInternal.Caption = "backwards";
-      appearance23.Image = (object) 4;
+      appearance23.Image = 4;
       buttonTool52.SharedPropsInternal.AppearancesSmall.Appearance = appearance23;
       buttonTool52.SharedPropsInternal.Caption = "forwards";
-      appearance24.Image = (object) 41;
+      appearance24.Image = 41;
       buttonTool53.SharedPropsInternal.AppearancesSmall.Appearance = appearance24;
       buttonTool53.SharedPropsInternal.Caption = "filter";
-      appearance25.Image = (object) 1;
+      appearance25.Image = 1;
       buttonTool54.SharedPropsInternal.AppearancesSmall.Appearance = appearance25;
       buttonTool54.SharedPropsInternal.Caption = "columns";
       buttonTool54.SharedPropsInternal.Visible = false;
-      appearance26.Image = (object) 32;
+      appearance26.Image = 32;
       buttonTool55.SharedPropsInternal.AppearancesSmall.Appearance = appearance26;
       buttonTool55.SharedPropsInternal.Caption = "email";
-      appearance27.Image = (object) 37;
+      appearance27.Image = 37;
       buttonTool56.SharedPropsInternal.AppearancesSmall.Appearance = appearance27;
       buttonTool56.SharedPropsInternal.Caption = "chart";
       buttonTool56.SharedPropsInternal.Visible = false;
-      appearance28.Image = (object) 40;
+      appearance28.Image = 40;
       buttonTool57.SharedPropsInternal.AppearancesSmall.Appearance = appearance28;
       buttonTool57.SharedPropsInternal.Caption = "memorise";
       buttonTool57.SharedPropsInternal.Visible = false;
-      appearance29.Image = (object) 27;
+      appearance29.Image = 27;
       popupMenuTool2.SharedPropsInternal.AppearancesSmall.Appearance = appearance29;
       popupMenuTool2.SharedPropsInternal.DisplayStyle = ToolDisplayStyle.ImageOnlyOnToolbars;
       popupMenuTool2.SharedPropsInternal.Visible = false;
       popupMenuTool2.Tools.AddRange(new ToolBase[4]
       {
-        (ToolBase) buttonTool58,
-        (ToolBase) buttonTool59,
-        (ToolBase) buttonTool60,
-        (ToolBase) buttonTool61
+        buttonTool58,
+        buttonTool59,
+        buttonTool60,
+        buttonTool61
       });
       buttonTool62.SharedPropsInternal.Caption = "No Grouping";
       buttonTool62.SharedPropsInternal.Visible = false;
@@ -434,40 +434,40 @@ namespace MELDADEX.POP.RP
       buttonTool66.SharedPropsInternal.Visible = false;
       this.toolbarsManager.Tools.AddRange(new ToolBase[34]
       {
-        (ToolBase) buttonTool30,
-        (ToolBase) buttonTool31,
-        (ToolBase) buttonTool32,
-        (ToolBase) buttonTool33,
-        (ToolBase) buttonTool34,
-        (ToolBase) buttonTool35,
-        (ToolBase) buttonTool36,
-        (ToolBase) buttonTool37,
-        (ToolBase) buttonTool38,
-        (ToolBase) buttonTool39,
-        (ToolBase) buttonTool40,
-        (ToolBase) buttonTool41,
-        (ToolBase) buttonTool42,
-        (ToolBase) buttonTool43,
-        (ToolBase) buttonTool44,
-        (ToolBase) buttonTool45,
-        (ToolBase) buttonTool46,
-        (ToolBase) buttonTool47,
-        (ToolBase) buttonTool48,
-        (ToolBase) buttonTool49,
-        (ToolBase) buttonTool50,
-        (ToolBase) buttonTool51,
-        (ToolBase) buttonTool52,
-        (ToolBase) buttonTool53,
-        (ToolBase) buttonTool54,
-        (ToolBase) buttonTool55,
-        (ToolBase) buttonTool56,
-        (ToolBase) buttonTool57,
-        (ToolBase) popupMenuTool2,
-        (ToolBase) buttonTool62,
-        (ToolBase) buttonTool63,
-        (ToolBase) buttonTool64,
-        (ToolBase) buttonTool65,
-        (ToolBase) buttonTool66
+        buttonTool30,
+        buttonTool31,
+        buttonTool32,
+        buttonTool33,
+        buttonTool34,
+        buttonTool35,
+        buttonTool36,
+        buttonTool37,
+        buttonTool38,
+        buttonTool39,
+        buttonTool40,
+        buttonTool41,
+        buttonTool42,
+        buttonTool43,
+        buttonTool44,
+        buttonTool45,
+        buttonTool46,
+        buttonTool47,
+        buttonTool48,
+        buttonTool49,
+        buttonTool50,
+        buttonTool51,
+        buttonTool52,
+        buttonTool53,
+        buttonTool54,
+        buttonTool55,
+        buttonTool56,
+        buttonTool57,
+        popupMenuTool2,
+        buttonTool62,
+        buttonTool63,
+        buttonTool64,
+        buttonTool65,
+        buttonTool66
       });
       this.toolbarsManager.ToolClick += new ToolClickEventHandler(this.Toolbar_ToolClick);
       this.dockAreaRight.AccessibleRole = AccessibleRole.Grouping;
@@ -494,11 +494,11 @@ namespace MELDADEX.POP.RP
       this.dockAreaBottom.Name = "_CustomReportViewer_Toolbars_Dock_Area_Bottom";
       this.dockAreaBottom.Size = new Size(801, 0);
       this.dockAreaBottom.ToolbarsManager = this.toolbarsManager;
-      this.Controls.Add((Control) this.reportViewer);
-      this.Controls.Add((Control) this.dockAreaLeft);
-      this.Controls.Add((Control) this.dockAreaRight);
-      this.Controls.Add((Control) this.dockAreaBottom);
-      this.Controls.Add((Control) this.dockAreaTop);
+      this.Controls.Add(this.reportViewer);
+      this.Controls.Add(this.dockAreaLeft);
+      this.Controls.Add(this.dockAreaRight);
+      this.Controls.Add(this.dockAreaBottom);
+      this.Controls.Add(this.dockAreaTop);
       this.Name = "CustomReportViewer";
       this.Size = new Size(801, 328);
       ((ISupportInitialize) this.toolbarsManager).EndInit();
@@ -554,77 +554,77 @@ namespace MELDADEX.POP.RP
     private void BindToolbarActions()
     {
       UltraToolbar ultraToolbar = this.toolbarsManager.Toolbars[0];
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind1 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(0));
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind1 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(0));
       // Each action is unbound before it is bound, so it is tied only to this toolbar's button.
       this.ReportViewer.Actions["Print"].Unbind();
-      this.ReportViewer.Actions["Print"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind1);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind2 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(1));
+      this.ReportViewer.Actions["Print"].Bind(buttonActionBind1);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind2 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(1));
       this.ReportViewer.Actions["Load"].Unbind();
-      this.ReportViewer.Actions["Load"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind2);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind3 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(2));
+      this.ReportViewer.Actions["Load"].Bind(buttonActionBind2);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind3 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(2));
       this.ReportViewer.Actions["Save"].Unbind();
-      this.ReportViewer.Actions["Save"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind3);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind4 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(3));
+      this.ReportViewer.Actions["Save"].Bind(buttonActionBind3);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind4 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(3));
       this.ReportViewer.Actions["Export"].Unbind();
-      this.ReportViewer.Actions["Export"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind4);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind5 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(4));
+      this.ReportViewer.Actions["Export"].Bind(buttonActionBind4);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind5 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(4));
       this.ReportViewer.Actions["Find"].Unbind();
-      this.ReportViewer.Actions["Find"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind5);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind6 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(5));
+      this.ReportViewer.Actions["Find"].Bind(buttonActionBind5);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind6 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(5));
       this.ReportViewer.Actions["RefreshReport"].Unbind();
-      this.ReportViewer.Actions["RefreshReport"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind6);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind7 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(6));
+      this.ReportViewer.Actions["RefreshReport"].Bind(buttonActionBind6);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind7 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(6));
       this.ReportViewer.Actions["EditReport"].Unbind();
-      this.ReportViewer.Actions["EditReport"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind7);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind8 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(7));
+      this.ReportViewer.Actions["EditReport"].Bind(buttonActionBind7);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind8 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(7));
       this.ReportViewer.Actions["Pan"].Unbind();
-      this.ReportViewer.Actions["Pan"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind8);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind9 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(8));
+      this.ReportViewer.Actions["Pan"].Bind(buttonActionBind8);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind9 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(8));
       this.ReportViewer.Actions["DynamicZoom"].Unbind();
-      this.ReportViewer.Actions["DynamicZoom"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind9);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind10 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(9));
+      this.ReportViewer.Actions["DynamicZoom"].Bind(buttonActionBind9);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind10 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(9));
       this.ReportViewer.Actions["ZoomIn"].Unbind();
-      this.ReportViewer.Actions["ZoomIn"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind10);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind11 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(10));
+      this.ReportViewer.Actions["ZoomIn"].Bind(buttonActionBind10);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind11 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(10));
       this.ReportViewer.Actions["ZoomOut"].Unbind();
-      this.ReportViewer.Actions["ZoomOut"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind11);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind12 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(11));
+      this.ReportViewer.Actions["ZoomOut"].Bind(buttonActionBind11);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind12 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(11));
       new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind(this.zoomRectangleTool);
       this.ReportViewer.Actions["ZoomRectangle"].Unbind();
-      this.ReportViewer.Actions["ZoomRectangle"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind12);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind13 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(12));
+      this.ReportViewer.Actions["ZoomRectangle"].Bind(buttonActionBind12);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind13 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(12));
       this.ReportViewer.Actions["WholePage"].Unbind();
-      this.ReportViewer.Actions["WholePage"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind13);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind14 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(13));
+      this.ReportViewer.Actions["WholePage"].Bind(buttonActionBind13);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind14 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(13));
       this.ReportViewer.Actions["PageWidth"].Unbind();
-      this.ReportViewer.Actions["PageWidth"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind14);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind15 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(14));
+      this.ReportViewer.Actions["PageWidth"].Bind(buttonActionBind14);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind15 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(14));
       this.ReportViewer.Actions["ActualSize"].Unbind();
-      this.ReportViewer.Actions["ActualSize"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind15);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind16 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(15));
+      this.ReportViewer.Actions["ActualSize"].Bind(buttonActionBind15);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind16 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(15));
       this.ReportViewer.Actions["SinglePage"].Unbind();
-      this.ReportViewer.Actions["SinglePage"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind16);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind17 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(16));
+      this.ReportViewer.Actions["SinglePage"].Bind(buttonActionBind16);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind17 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(16));
       this.ReportViewer.Actions["ContinuedPage"].Unbind();
-      this.ReportViewer.Actions["ContinuedPage"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind17);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind18 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(17));
+      this.ReportViewer.Actions["ContinuedPage"].Bind(buttonActionBind17);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind18 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(17));
       this.ReportViewer.Actions["FirstPage"].Unbind();
-      this.ReportViewer.Actions["FirstPage"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind18);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind19 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(18));
+      this.ReportViewer.Actions["FirstPage"].Bind(buttonActionBind18);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind19 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(18));
       this.ReportViewer.Actions["PrevPage"].Unbind();
-      this.ReportViewer.Actions["PrevPage"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind19);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind20 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(19));
+      this.ReportViewer.Actions["PrevPage"].Bind(buttonActionBind19);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind20 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(19));
       this.ReportViewer.Actions["NextPage"].Unbind();
-      this.ReportViewer.Actions["NextPage"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind20);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind21 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(20));
+      this.ReportViewer.Actions["NextPage"].Bind(buttonActionBind20);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind21 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(20));
       this.ReportViewer.Actions["LastPage"].Unbind();
-      this.ReportViewer.Actions["LastPage"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind21);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind22 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(21));
+      this.ReportViewer.Actions["LastPage"].Bind(buttonActionBind21);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind22 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(21));
       this.ReportViewer.Actions["Backwards"].Unbind();
-      this.ReportViewer.Actions["Backwards"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind22);
-      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind23 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ((UltraToolbar) ultraToolbar).Tools.GetItem(22));
+      this.ReportViewer.Actions["Backwards"].Bind(buttonActionBind22);
+      MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind buttonActionBind23 = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind((ButtonTool) ultraToolbar.Tools.GetItem(22));
       this.ReportViewer.Actions["Forward"].Unbind();
-      this.ReportViewer.Actions["Forward"].Bind((PerpetuumSoft.Reporting.Windows.Forms.ActionBind) buttonActionBind23);
+      this.ReportViewer.Actions["Forward"].Bind(buttonActionBind23);
       this.reportViewer.SetContextMenu((ContextMenu) null);
     }
 
@@ -657,15 +657,15 @@ namespace MELDADEX.POP.RP
         // RO must be set before this button is clicked, because it is used without a null check.
         // parentForm should also be set through SetParent, since it is passed to RefreshReport.
         case "filterButton":
-          using (frmFilter frmReport1 = new frmFilter())
+          using (frmFilter filterForm = new frmFilter())
           {
             // If Init fails or the dialog is not confirmed with OK, nothing is saved and the
             // report is left as it is.
-            if (!frmReport1.Init(this.RO) || frmReport1.ShowDialog() != DialogResult.OK)
+            if (!filterForm.Init(this.RO) || filterForm.ShowDialog() != DialogResult.OK)
               break;
             // The filter is saved into RO before GetData, so the reload uses the new filter
             // values.
-            frmReport1.Save(this.RO);
+            filterForm.Save(this.RO);
             using (new WaitCursor())
             {
               // If GetData returns false, the current report is not refreshed and the user only
@@ -688,12 +688,12 @@ namespace MELDADEX.POP.RP
                 break;
               // Listeners on the session tell this event apart by Sender "email". Params carries
               // the file name chosen in the mail dialog.
-              ToolButtonEventArgs e1 = new ToolButtonEventArgs()
+              ToolButtonEventArgs toolButtonArgs = new ToolButtonEventArgs()
               {
-                Sender = (object) "email",
-                Params = (object) frmMailExport.ExportFileName
+                Sender = "email",
+                Params = frmMailExport.ExportFileName
               };
-              GateWay.Session.RaiseEventToolButtonClicked(e1);
+              GateWay.Session.RaiseEventToolButtonClicked(toolButtonArgs);
             }
             break;
           }

@@ -96,7 +96,7 @@ namespace MELDADEX.POP.RP
 
 		#endregion
 
-        #region Constructor and Distractor
+        #region Constructor and Destructor
 
 		public ReportEngine()
 		{
@@ -302,13 +302,11 @@ namespace MELDADEX.POP.RP
         {
             using (StreamReader streamReader = new StreamReader(filepath))
             {
-                string str = streamReader.ReadToEnd();
-
-                _inlineReportSlot.DocumentStream = str;
-                var neWdoc = _inlineReportSlot.LoadReport();
-                neWdoc.DataSources.Clear();
+                _inlineReportSlot.DocumentStream = streamReader.ReadToEnd();
+                var newDoc = _inlineReportSlot.LoadReport();
+                newDoc.DataSources.Clear();
                 
-                _inlineReportSlot.SaveReport(neWdoc);
+                _inlineReportSlot.SaveReport(newDoc);
             }
             return _inlineReportSlot;
         }
@@ -326,17 +324,17 @@ namespace MELDADEX.POP.RP
                     SqlCommand cmd = new SqlCommand(query, cn);
                     cn.Open();
 
-                    var rdr = cmd.ExecuteReader();
+                    cmd.ExecuteReader();
                     cn.Close();
                     return true;
                 }
             }
-            catch (SqlException sex)
+            catch (SqlException)
             {
                 MessageBox.Show(AppResource.LBL_EDITANDCHECKQUERY);
                 return false;
             }
-            catch (InvalidOperationException iox)
+            catch (InvalidOperationException)
             {
                 MessageBox.Show(AppResource.LBL_EDITANDCHECKQUERY);
                 return false;
@@ -349,13 +347,13 @@ namespace MELDADEX.POP.RP
         public void PreviewReport(string reportName)
         {
             // get the report document
-            string reportpPath = string.Empty;
+            string reportTemplate = string.Empty;
             // If reportName is rooted, Path.Combine returns the second argument unchanged, so
             // "C:\R\Sales" reads "C:\R\Sales.rst". A relative "Sales" would read "Sales\Sales.rst"
             // instead.
             using (StreamReader streamReader = new StreamReader(Path.Combine(reportName, Path.ChangeExtension(reportName, ".rst"))))
             {
-                reportpPath = streamReader.ReadToEnd();
+                reportTemplate = streamReader.ReadToEnd();
             }
            
 
@@ -366,14 +364,14 @@ namespace MELDADEX.POP.RP
             _reportManager.Reports.Add(inlineReportSlot);
 
             // set the TemplateCode property which we want to load
-            inlineReportSlot.DocumentStream = reportpPath;
-            PerpetuumSoft.Reporting.DOM.Document neWdoc = inlineReportSlot.LoadReport();
+            inlineReportSlot.DocumentStream = reportTemplate;
+            PerpetuumSoft.Reporting.DOM.Document newDoc = inlineReportSlot.LoadReport();
 
             SqlDataSource dataSource = null;
             string selectQuery = string.Empty;
 
             // Custom Report 2013-06-06
-            foreach (DocumentDataSource ds in neWdoc.DataSources)
+            foreach (DocumentDataSource ds in newDoc.DataSources)
             {
                 // Only the first SqlDataSource is used. It is renamed to "DataSource1" and pointed
                 // at the application connection string, and InitDataSource below is keyed on that
@@ -388,7 +386,7 @@ namespace MELDADEX.POP.RP
                 }
             }
             // In order to load the report should have same number of parameters and Didn't have the value also
-            neWdoc.DataSources.Clear();
+            newDoc.DataSources.Clear();
 
             #region DATA source
 
@@ -398,10 +396,10 @@ namespace MELDADEX.POP.RP
 
                 // With no SQL data source, the query comes from the parameters' DefaultValue. Each
                 // parameter overwrites it, so the last one wins.
-                foreach (var param in neWdoc.Parameters)
+                foreach (var param in newDoc.Parameters)
                 {
-                    Parameter paramDummy = param as Parameter;
-                    selectQuery = paramDummy.DefaultValue;
+                    Parameter parameter = param as Parameter;
+                    selectQuery = parameter.DefaultValue;
                     dataSource.Name = "DataSource1";
                     dataSource.ConnectionString = AppSettings.Database.ConnectionString;
                    
@@ -411,7 +409,7 @@ namespace MELDADEX.POP.RP
             #endregion
 
             // Save the Report Document
-            inlineReportSlot.SaveReport(neWdoc);
+            inlineReportSlot.SaveReport(newDoc);
 
             string NewSelectQuery = string.Empty;
             string sOrderby = string.Empty;
@@ -466,7 +464,7 @@ namespace MELDADEX.POP.RP
                             // The root element's text holds the encoded rrFilterConditions.
                             var val = doc.Root.Value;
 
-                            var result = ((rrFilterConditions)ObjectEncoder.TryParse(val.ToString(), typeof(rrFilterConditions)));
+                            var result = ((rrFilterConditions)ObjectEncoder.TryParse(val, typeof(rrFilterConditions)));
                             ro.TableView.UserFilters.Copy(result);
                         }
                     }
@@ -509,21 +507,21 @@ namespace MELDADEX.POP.RP
         public void PreviewReport_OLD(string reportName)
         {
             // get the report document
-            string reportpPath = string.Empty;
+            string reportTemplate = string.Empty;
             using (StreamReader streamReader = new StreamReader(Path.Combine(reportName, Path.ChangeExtension(reportName, ".rst"))))
             {
-                reportpPath = streamReader.ReadToEnd();
+                reportTemplate = streamReader.ReadToEnd();
             }
             // create the Inline Report Component
             InlineReportSlot inlineReportSlot = new InlineReportSlot();
             _reportManager.Reports.Add(inlineReportSlot);
 
             // set the TemplateCode property which we want to load
-            inlineReportSlot.DocumentStream = reportpPath;
-            PerpetuumSoft.Reporting.DOM.Document neWdoc = inlineReportSlot.LoadReport();
+            inlineReportSlot.DocumentStream = reportTemplate;
+            PerpetuumSoft.Reporting.DOM.Document newDoc = inlineReportSlot.LoadReport();
             SqlDataSource dataSource = null;
             // Custom Report 2013-06-06
-            foreach (DocumentDataSource ds in neWdoc.DataSources)
+            foreach (DocumentDataSource ds in newDoc.DataSources)
             {
                 dataSource = ds as SqlDataSource;
                 if (dataSource != null)
@@ -534,9 +532,9 @@ namespace MELDADEX.POP.RP
             if (dataSource == null)
                 throw new Exception("Data source not found");
             // In order to load the report should have same number of parameters and Didn't have the value also
-            neWdoc.DataSources.Clear();
+            newDoc.DataSources.Clear();
             // Save the Report Document
-            inlineReportSlot.SaveReport(neWdoc);
+            inlineReportSlot.SaveReport(newDoc);
             
             // This variant requires a SqlDataSource and keeps any ORDER BY inside the derived
             // table.
@@ -562,7 +560,7 @@ namespace MELDADEX.POP.RP
                             XDocument doc = XDocument.Parse(filters);
                             var val = doc.Root.Value;
 
-                            var result = ((rrFilterConditions)ObjectEncoder.TryParse(val.ToString(), typeof(rrFilterConditions)));
+                            var result = ((rrFilterConditions)ObjectEncoder.TryParse(val, typeof(rrFilterConditions)));
                             ro.TableView.UserFilters.Copy(result);
                         }
                     }
@@ -621,8 +619,7 @@ namespace MELDADEX.POP.RP
                         }
                         else if (_br.strOrderType == Convert.ToString(ReportOrderType.ORDER_TRANSFEROUT))
                         {
-                            if (_br.strOrderType == Convert.ToString(ReportOrderType.ORDER_TRANSFEROUT))
-                                strPath = _br.Session.Config.PathTransferOut;
+                            strPath = _br.Session.Config.PathTransferOut;
                         }
                         else
                         {
@@ -851,7 +848,6 @@ namespace MELDADEX.POP.RP
 
 		#endregion
 
-		#region Component Designer generated code
 		/// <summary> 
 		/// Clean up any resources being used.
 		/// </summary>
@@ -944,7 +940,6 @@ namespace MELDADEX.POP.RP
             this._inlineReportSlot.ReportScriptType = typeof(PerpetuumSoft.Reporting.Rendering.ReportScriptBase);
 
         }
-		#endregion
 		#endregion
     }
 }

@@ -5,8 +5,7 @@ using MELDADEX.RMSPOP.Common;
 namespace MELDADEX.POP.RP
 {
     /// <summary>
-    /// This class builds report header text from the session's store. The session must be a
-    /// SessionRMS, or the casts throw.
+    /// This class builds report header text from the session's store.
     /// </summary>
     public class StoreHlp
     {
@@ -19,19 +18,19 @@ namespace MELDADEX.POP.RP
 
         public recStore Rec
         {
-            get { return ((SessionRMS)this._brule.Session).Store; }
+            get { return this._brule.Session.Store; }
         }
 
         public string Name
         {
-            get { return ((SessionRMS)this._brule.Session).Store.Name; }
+            get { return this._brule.Session.Store.Name; }
         }
 
         public string Title1
         {
             get
             {
-                recAddress address = ((SessionRMS)this._brule.Session).Store.Address;
+                recAddress address = this._brule.Session.Store.Address;
                 // With no address, both title lines are null rather than empty.
                 if (address == null) return null;
 
@@ -55,7 +54,7 @@ namespace MELDADEX.POP.RP
         {
             get
             {
-                recAddress address = ((SessionRMS)this._brule.Session).Store.Address;
+                recAddress address = this._brule.Session.Store.Address;
                 if (address == null) return null;
 
                 System.Text.StringBuilder sb = new System.Text.StringBuilder(

@@ -172,7 +172,7 @@ namespace MELDADEX.POP.RP
 			InitializeComponent();
 			
 			this.reportViewer1.Source = RRSource;
-            this.reportViewer1.SetReportSource(RRSource);;
+            this.reportViewer1.SetReportSource(RRSource);
             this.reportViewer1.SetParent(this);
 		    // With no document, the designer title "frmReport" is kept.
 		    if(RRSource.Document == null)

@@ -120,7 +120,7 @@ namespace MELDADEX.POP.RP
         public bool IsEmpty
         {
             // Requires at least one table in Storage, otherwise indexing throws.
-            get { return (_Storage.Tables[0].Rows.Count == 0) ? true : false; }
+            get { return _Storage.Tables[0].Rows.Count == 0; }
         }
         
         public virtual string SortOrderList
@@ -219,8 +219,8 @@ namespace MELDADEX.POP.RP
         #region Virtual Functions
         protected override MELDADEX.RMSPOP.DB.rrTableView GetTableView()
         {
-            MELDADEX.RMSPOP.DB.rrTable rrTable = default(MELDADEX.RMSPOP.DB.rrTable);
-            MELDADEX.RMSPOP.DB.rrTableView rrTableView = default(MELDADEX.RMSPOP.DB.rrTableView);
+            MELDADEX.RMSPOP.DB.rrTable rrTable;
+            MELDADEX.RMSPOP.DB.rrTableView rrTableView;
             MELDADEX.RMSPOP.DB.rrQuery queryColumns = new MELDADEX.RMSPOP.DB.rrQuery(
                     " A.BatchNumber," +
                     "A.Status, " +

@@ -70,9 +70,9 @@ namespace MELDADEX.POP.RP.Object.Custom
             int totalUpperChars;
             int totalWords;
             String columnTitle;
-            bool addColumnTitle;
+            bool splitColumnName;
 
-            using (conn = new SqlConnection(((SessionRMS)this.Manager.BRule.Session).ConnectionString))
+            using (conn = new SqlConnection(this.Manager.BRule.Session.ConnectionString))
             {
                 conn.Open();
                 // The stored query omits the leading keyword, so "Select " is prepended here.
@@ -101,8 +101,8 @@ namespace MELDADEX.POP.RP.Object.Custom
                     totalWords = Regex.Matches(columnName, @"[\S]+").Count;
                     columnTitle = columnName;
 
-                    addColumnTitle = (totalUpperChars > 1 && totalWords <= 1);
-                    if (addColumnTitle) columnTitle = Regex.Replace(columnName, @"[A-Z]", " $0").Trim();
+                    splitColumnName = (totalUpperChars > 1 && totalWords <= 1);
+                    if (splitColumnName) columnTitle = Regex.Replace(columnName, @"[A-Z]", " $0").Trim();
 
                     table.AddColumn(new rrTableColumn(columnName, columnTitle, GetRrTableColumnType(dataType)));
                 }

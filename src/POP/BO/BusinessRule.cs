@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Globalization;
 using MELDADEX.APP.BO;

@@ -1,4 +1,3 @@
-using System;
 using Infragistics.Win.UltraWinToolbars;
 using PerpetuumSoft.Reporting.Windows.Forms;
 
