@@ -8,7 +8,7 @@ using MELDADEX.POP.RP;
 /// </summary>
 class roBBItem : roBase
 {
-    private const string ITEM = "BBItem";
+    private const string TEMPLATE_NAME = "BBItem";
     string m_title = AppResource.RPT_BUYBACK_SERIAL_NO;
     internal roBBItem(ReportMgt rm) : base(rm)
     {
@@ -21,7 +21,7 @@ class roBBItem : roBase
 
     public override string TemplateName
     {
-        get { return ITEM; }
+        get { return TEMPLATE_NAME; }
     }
 
     protected override rrTableView GetTableView()
@@ -35,21 +35,18 @@ class roBBItem : roBase
 		// An empty filter keeps every status; roBBStock narrows the same serials to status 0.
 		query.Filters = "";
 
-		//PHASE 1: CREATE TABLE, ADD COLUMNS, ADD FILTERS
-		// Create a table called ITEM in this data store
-		rrTable tbl = new rrTable(ITEM, m_title, "ID");
+		// Create the table, named after the template
+		rrTable tbl = new rrTable(TEMPLATE_NAME, m_title, "ID");
 
 		// Add the columns of the table from the table schema
-		((TableSchema)Manager.BRule.TableSchema).AddColumns(tbl, "BBITEM");
+		Manager.BRule.TableSchema.AddColumns(tbl, "BBITEM");
 
-        //STEP 2: CREATE THE VIEW
 		// Create the table view with our table
 		rrTableView tblView = new rrTableView(tbl);
 		tblView.Query = query;
 		tblView.SortColumn = "Item.ItemLookupCode";
 		tblView.FilterColumn = "Item.ItemLookupCode";
 
-		//STEP 3: RETURN VIEW
 		return tblView;
 	}
 

@@ -11,7 +11,7 @@ using MELDADEX.POP.RP;
 class roBBSale : roBase
 {
 	private const string TITLE = "Buyback sale";
-	private const string ITEM = "BBSale";
+	private const string TEMPLATE_NAME = "BBSale";
 	public int salereport = 0;
 	internal roBBSale(ReportMgt rm) : base(rm)
     {
@@ -24,21 +24,21 @@ class roBBSale : roBase
 
     public override string TemplateName
     {
-        get { return ITEM; }
+        get { return TEMPLATE_NAME; }
     }
 
     protected override rrTableView GetTableView()
     {
 		string COLUMNS = "";
 		string profitloss = "";
-		string profitlosspercentage = "";
+		string profitlossratio = "";
 		// When the store tax system is BI, no tax is taken out, and profit is price minus buyback
 		// cost.
-		bool istaxinc = ((SessionRMS)GetRM().BRule.Session).Store.TaxSystem == TaxSystemEnum.BI;
+		bool istaxinc = GetRM().BRule.Session.Store.TaxSystem == TaxSystemEnum.BI;
 		if (istaxinc)
 		{
 			profitloss = " Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost ";
-			profitlosspercentage = " (Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost)/ NULLIF(Transactionentry.Price, 0) ";
+			profitlossratio = " (Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost)/ NULLIF(Transactionentry.Price, 0) ";
 		}
 		else
 		{
@@ -48,26 +48,26 @@ class roBBSale : roBase
 			if(GetRM().BRule.Configuration.TaxonReturn & GetRM().BRule.Configuration.TaxonSell)
 			{
 				profitloss = " ( Transactionentry.Price - Transactionentry.salestax ) - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ) ";
-				profitlosspercentage = " ( (Transactionentry.Price- Transactionentry.salestax )  -( RRBB_ItemSerialProperties.ActualCost-TE.salestax ))/ NULLIF(Transactionentry.Price - Transactionentry.salestax, 0)  ";
+				profitlossratio = " ( (Transactionentry.Price- Transactionentry.salestax )  -( RRBB_ItemSerialProperties.ActualCost-TE.salestax ))/ NULLIF(Transactionentry.Price - Transactionentry.salestax, 0)  ";
 				
 			}
 			else if(!GetRM().BRule.Configuration.TaxonReturn & GetRM().BRule.Configuration.TaxonSell)
 			{
 				profitloss = " ( Transactionentry.Price - Transactionentry.salestax ) - RRBB_ItemSerialProperties.ActualCost ";
-				profitlosspercentage = " (( Transactionentry.Price - Transactionentry.salestax )- RRBB_ItemSerialProperties.ActualCost)/ NULLIF(Transactionentry.Price - Transactionentry.salestax, 0)";
+				profitlossratio = " (( Transactionentry.Price - Transactionentry.salestax )- RRBB_ItemSerialProperties.ActualCost)/ NULLIF(Transactionentry.Price - Transactionentry.salestax, 0)";
 				
 			}
 			else if(GetRM().BRule.Configuration.TaxonReturn & !GetRM().BRule.Configuration.TaxonSell)
 			{
 				profitloss = " Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax )";
-				profitlosspercentage = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ))/ NULLIF(Transactionentry.Price, 0) ";
+				profitlossratio = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ))/ NULLIF(Transactionentry.Price, 0) ";
 			
 				
 			}
 			else
 			{
 				profitloss = " Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost ";
-				profitlosspercentage = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost))/ NULLIF(Transactionentry.Price, 0) ";
+				profitlossratio = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost))/ NULLIF(Transactionentry.Price, 0) ";
 			}
 		}
 
@@ -77,26 +77,23 @@ class roBBSale : roBase
 		COLUMNS = "  A.Id ,Item.Id as ItemId,Transactionentry.Quantity , RR_SerialEntry.SerialNumber   ,Item.ItemLookupCode,Item.Description,      RRBB_ItemSerialProperties.ActualCost as ActualCost ,     RRBB_ItemSerialProperties.ReSalePrice  as ReSalePrice ,    case when Transactionentry.Quantity  < 0 then '' else Transactionentry.Price end as ActualReSalePrice ,    case when Transactionentry.Quantity  < 0 then 0 else str1 end as Profitloss ,   case when Transactionentry.Quantity  < 0 then 0 else str2 end as ProfitlossPer ,    RRBB_ItemSerialProperties.Notes , Transactionentry.[transactionnumber]   ,  Item.DepartmentID, Department.code AS DepartmentCode , Department.Name AS DepartmentName, Item.CategoryID,   Category.Code AS CategoryCode, Category.Name AS CategoryName  ,Customer.AccountNumber ,reasoncode.code as Returnreasoncode , reasoncode.description as Returnreasoncodedesc , [transaction].Time     from RR_Serialhistory A    inner join Transactionentry on Transactionentry.id =A.TEId   inner join [pop_RRBBItemsVw] on Transactionentry.ItemID = [pop_RRBBItemsVw].ID    inner join Item  WITH(NOLOCK) ON Transactionentry.ItemID  = Item.ID    inner join RR_SerialEntry on RR_SerialEntry.id = A.Serialentryid   inner join RRBB_ItemSerialProperties  on A.Serialentryid=RRBB_ItemSerialProperties.RRSerialid   inner join [transaction] ON [transaction].[transactionnumber] = Transactionentry.[transactionnumber]   inner join [pop_RRBBTransaction] ON [pop_RRBBTransaction].[transactionnumber] = Transactionentry.[transactionnumber]   left outer join Transactionentry TE on TE.id = RRBB_ItemSerialProperties.Transactionentryid    LEFT OUTER JOIN Category ON Item.CategoryID = Category.ID     LEFT OUTER JOIN Department ON Item.DepartmentID = Department.ID     LEFT OUTER JOIN reasoncode ON transactionentry.returnreasoncodeID = reasoncode.ID     LEFT  OUTER JOIN Customer  WITH(NOLOCK) ON [Transaction].CustomerID = Customer.ID ";
 		// The replacements must run before rrQuery is built from COLUMNS.
 		COLUMNS=COLUMNS.Replace("str1", profitloss);
-		COLUMNS=COLUMNS.Replace("str2", profitlosspercentage);
+		COLUMNS=COLUMNS.Replace("str2", profitlossratio);
         rrQuery query = new rrQuery(COLUMNS);
 		
         // Only history rows with Referencetype 1 are listed.
         query.Filters = " A.Referencetype =1 ";
-		//PHASE 1: CREATE TABLE, ADD COLUMNS, ADD FILTERS
-		// Create a table called ITEM in this data store
-		rrTable tbl = new rrTable(ITEM, TITLE, "ID");
+		// Create the table, named after the template
+		rrTable tbl = new rrTable(TEMPLATE_NAME, TITLE, "ID");
 
 		// Add the columns of the table from the table schema
-		((TableSchema)Manager.BRule.TableSchema).AddColumns(tbl, "BBSALE");
+		Manager.BRule.TableSchema.AddColumns(tbl, "BBSALE");
 		
-        //STEP 2: CREATE THE VIEW
 		// Create the table view with our table
 		rrTableView tblView = new rrTableView(tbl);
 		tblView.Query = query;
 		tblView.SortColumn = "Item.ItemLookupCode";
 		tblView.FilterColumn = "Item.ItemLookupCode";
 		
-		//STEP 3: RETURN VIEW
 		return tblView;
 	}
 }

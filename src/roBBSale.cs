@@ -35,17 +35,17 @@ namespace MELDADEX.POP.RP
 
         protected override rrTableView GetTableView()
         {
-            // str1 holds the profit expression and str2 the profit ratio; both are spliced into
-            // the query text below.
-            string str1 = "";
-            string str2 = "";
+            // profitloss holds the profit expression and profitlossratio the profit ratio; both
+            // are spliced into the query text below.
+            string profitloss = "";
+            string profitlossratio = "";
 
             // Under VAT the sale price and the buyback cost are compared as stored, with no tax
             // taken out.
             if (GetRM().BRule.Session.Store.TaxSystem == MELDADEX.APP.Core.Shared.Contracts.TaxSystemEnum.VAT)
             {
-                str1 = " Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost ";
-                str2 = " (Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost)/ NULLIF(Transactionentry.Price, 0) ";
+                profitloss = " Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost ";
+                profitlossratio = " (Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost)/ NULLIF(Transactionentry.Price, 0) ";
             }
 
             else
@@ -53,26 +53,27 @@ namespace MELDADEX.POP.RP
                 // TaxonSell takes the resale's sales tax off the price; TaxonReturn takes the tax
                 // of the buyback entry (TE) off the cost. With both set, price 100, tax 10, cost
                 // 60 and TE tax 5 give (100-10)-(60-5) = 35 and a ratio of 35/90, about 0.39. The
-                // four branches cover every combination, so str1 and str2 are always set.
+                // four branches cover every combination, so profitloss and profitlossratio are
+                // always set.
                 if (GetRM().BRule.Configuration.TaxonReturn && GetRM().BRule.Configuration.TaxonSell)
                 {
-                    str1 = " ( Transactionentry.Price - Transactionentry.salestax ) - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ) ";
-                    str2 = " ( (Transactionentry.Price- Transactionentry.salestax )  -( RRBB_ItemSerialProperties.ActualCost-TE.salestax ))/ NULLIF(Transactionentry.Price - Transactionentry.salestax, 0)  ";
+                    profitloss = " ( Transactionentry.Price - Transactionentry.salestax ) - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ) ";
+                    profitlossratio = " ( (Transactionentry.Price- Transactionentry.salestax )  -( RRBB_ItemSerialProperties.ActualCost-TE.salestax ))/ NULLIF(Transactionentry.Price - Transactionentry.salestax, 0)  ";
                 }
                 else if (!GetRM().BRule.Configuration.TaxonReturn && GetRM().BRule.Configuration.TaxonSell)
                 {
-                    str1 = " ( Transactionentry.Price - Transactionentry.salestax ) - RRBB_ItemSerialProperties.ActualCost ";
-                    str2 = " (( Transactionentry.Price - Transactionentry.salestax )- RRBB_ItemSerialProperties.ActualCost)/ NULLIF(Transactionentry.Price - Transactionentry.salestax, 0)";
+                    profitloss = " ( Transactionentry.Price - Transactionentry.salestax ) - RRBB_ItemSerialProperties.ActualCost ";
+                    profitlossratio = " (( Transactionentry.Price - Transactionentry.salestax )- RRBB_ItemSerialProperties.ActualCost)/ NULLIF(Transactionentry.Price - Transactionentry.salestax, 0)";
                 }
                 else if (GetRM().BRule.Configuration.TaxonReturn && !GetRM().BRule.Configuration.TaxonSell)
                 {
-                    str1 = " Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax )";
-                    str2 = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ))/ NULLIF(Transactionentry.Price, 0) ";
+                    profitloss = " Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax )";
+                    profitlossratio = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost -TE.salestax ))/ NULLIF(Transactionentry.Price, 0) ";
                 }
                 else if (!GetRM().BRule.Configuration.TaxonReturn && !GetRM().BRule.Configuration.TaxonSell)
                 {
-                    str1 = " Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost ";
-                    str2 = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost))/ NULLIF(Transactionentry.Price, 0) ";
+                    profitloss = " Transactionentry.Price - RRBB_ItemSerialProperties.ActualCost ";
+                    profitlossratio = " (Transactionentry.Price - ( RRBB_ItemSerialProperties.ActualCost))/ NULLIF(Transactionentry.Price, 0) ";
                 }
             }
 
@@ -107,8 +108,8 @@ namespace MELDADEX.POP.RP
                 "  LEFT  OUTER JOIN Customer  WITH(NOLOCK) ON [Transaction].CustomerID = Customer.ID ";
             // This is plain text replacement, so any other "str1" or "str2" in the query would be
             // replaced too. Column and table names must not contain them.
-            myQuery = myQuery.Replace("str1", str1);
-            myQuery = myQuery.Replace("str2", str2);
+            myQuery = myQuery.Replace("str1", profitloss);
+            myQuery = myQuery.Replace("str2", profitlossratio);
             rrQuery query = new rrQuery(myQuery);
 
             // Only history rows with reference type 1 are reported.

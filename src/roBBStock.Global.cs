@@ -8,7 +8,7 @@ using MELDADEX.APP.Resources;
 class roBBStock : roBase
 {
 	private const string TITLE = "Buyback stock";
-	private const string ITEM = "BBStock";
+	private const string TEMPLATE_NAME = "BBStock";
 
     internal roBBStock(ReportMgt rm) : base(rm)
     {
@@ -21,7 +21,7 @@ class roBBStock : roBase
 
     public override string TemplateName
     {
-        get { return ITEM; }
+        get { return TEMPLATE_NAME; }
     }
 
     protected override rrTableView GetTableView()
@@ -34,21 +34,18 @@ class roBBStock : roBase
 		// Status 0 is the value roBBItem shows as Available.
 		query.Filters = "A.Status = 0";
 
-		//PHASE 1: CREATE TABLE, ADD COLUMNS, ADD FILTERS
-		// Create a table called ITEM in this data store
-		rrTable tbl = new rrTable(ITEM, TITLE, "ID");
+		// Create the table, named after the template
+		rrTable tbl = new rrTable(TEMPLATE_NAME, TITLE, "ID");
 
 		// Add the columns of the table from the table schema
-		((TableSchema)Manager.BRule.TableSchema).AddColumns(tbl, "BBSTOCK");
+		Manager.BRule.TableSchema.AddColumns(tbl, "BBSTOCK");
 
-        //STEP 2: CREATE THE VIEW
 		// Create the table view with our table
 		rrTableView tblView = new rrTableView(tbl);
 		tblView.Query = query;
 		tblView.SortColumn = "Item.ItemLookupCode";
 		tblView.FilterColumn = "Item.ItemLookupCode";
 
-		//STEP 3: RETURN VIEW
 		return tblView;
 	}
 

@@ -27,14 +27,14 @@ namespace MELDADEX.POP.RP
 			get { return MELDADEX.APP.Resources.AppResource.RPT_CHARGE_CONFIG; }
 		}
 
-		private const string ITEM = "ConfigCharge";
+		private const string TEMPLATE_NAME = "ConfigCharge";
 
 		/// <summary>
 		/// Template name
 		/// </summary>
 		public override string TemplateName
 		{
-			get { return ITEM; }
+			get { return TEMPLATE_NAME; }
 		}
 
 		/// <summary>
@@ -54,14 +54,12 @@ namespace MELDADEX.POP.RP
 			// No filter is set, so inactive charges are listed too.
 			rrQuery query = new rrQuery(COLUMNS);
 			
-			//PHASE 1: CREATE TABLE, ADD COLUMNS, ADD FILTERS
-			// Create a table called ITEM in this data store
-			rrTable tbl = new rrTable(ITEM, TITLE, "ID");
+			// Create the table, named after the template
+			rrTable tbl = new rrTable(TEMPLATE_NAME, TITLE, "ID");
 
 			// Add the columns of the table from the table schema
-			((TableSchema)Manager.BRule.TableSchema).AddColumns(tbl, "Charge");
+			Manager.BRule.TableSchema.AddColumns(tbl, "Charge");
 			
-			//STEP 2: CREATE THE VIEW
 			// Create the table view with our table
 			rrTableView tblView = new rrTableView(tbl);
 			tblView.Query = query;
@@ -71,7 +69,6 @@ namespace MELDADEX.POP.RP
 			// The filter uses the bare column name, while the sort keeps the alias A.
 			tblView.FilterColumn = "Code";
 			
-			//STEP 3: RETURN VIEW
 			return tblView;
 		}
 

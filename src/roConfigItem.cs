@@ -28,14 +28,14 @@ namespace MELDADEX.POP.RP
 		}
 
 
-		private const string ITEM = "ConfigItem";
+		private const string TEMPLATE_NAME = "ConfigItem";
 
 		/// <summary>
 		/// Template name
 		/// </summary>
 		public override string TemplateName
 		{
-			get { return ITEM; }
+			get { return TEMPLATE_NAME; }
 		}
 
 		/// <summary>
@@ -93,14 +93,12 @@ namespace MELDADEX.POP.RP
 			// inactive rows.
 			query.Filters = "(A.Inactive = 0)";
 		
-			//PHASE 1: CREATE TABLE, ADD COLUMNS, ADD FILTERS
-			// Create a table called ITEM in this data store
-			rrTable tbl = new rrTable(ITEM, TITLE, "ID");
+			// Create the table, named after the template
+			rrTable tbl = new rrTable(TEMPLATE_NAME, TITLE, "ID");
 
 			// Add the columns of the table from the table schema
-			((TableSchema)Manager.BRule.TableSchema).AddColumns(tbl, "ITEM");
+			Manager.BRule.TableSchema.AddColumns(tbl, "ITEM");
 			
-			//STEP 2: CREATE THE VIEW
 			// Create the table view with our table
 			rrTableView tblView = new rrTableView(tbl);
 			tblView.Query = query;
@@ -110,7 +108,6 @@ namespace MELDADEX.POP.RP
 			// Filtering uses the bare column name, while sorting keeps the alias A.
 			tblView.FilterColumn = "ItemLookupCode";
 			
-			//STEP 3: RETURN VIEW
 			return tblView;
 		}
 

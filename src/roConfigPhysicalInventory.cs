@@ -28,14 +28,14 @@ namespace MELDADEX.POP.RP
             get { return MELDADEX.APP.Resources.AppResource.INV_PHYSICALINVENTORY; }
         }
 
-        private const string ITEM = "ConfigPhysicalInventory";
+        private const string TEMPLATE_NAME = "ConfigPhysicalInventory";
 
         /// <summary>
         /// Template name
         /// </summary>
         public override string TemplateName
         {
-            get { return ITEM; }
+            get { return TEMPLATE_NAME; }
         }
 
         /// <summary>
@@ -70,14 +70,12 @@ namespace MELDADEX.POP.RP
                                     ") A ";
             rrQuery query = new rrQuery(COLUMNS);
 
-            //PHASE 1: CREATE TABLE, ADD COLUMNS, ADD FILTERS
-            // Create a table called ITEM in this data store
-            rrTable tbl = new rrTable(ITEM, TITLE, "Code");
+            // Create the table, named after the template
+            rrTable tbl = new rrTable(TEMPLATE_NAME, TITLE, "Code");
 
             // Add the columns of the table from the table schema
-            ((TableSchema)Manager.BRule.TableSchema).AddColumns(tbl, "PHYSICALINVENTORY");
+            Manager.BRule.TableSchema.AddColumns(tbl, "PHYSICALINVENTORY");
 
-            //STEP 2: CREATE THE VIEW
             // Create the table view with our table
             rrTableView tblView = new rrTableView(tbl);
             tblView.Query = query;
@@ -86,7 +84,6 @@ namespace MELDADEX.POP.RP
             tblView.SortColumn = "A.Code";
             tblView.FilterColumn = "Code";
 
-            //STEP 3: RETURN VIEW
             return tblView;
         }
     }

@@ -27,14 +27,14 @@ namespace MELDADEX.POP.RP
 			get { return MELDADEX.APP.Resources.AppResource.RPT_PURCHASE_CONFIG; }
 		}
 
-		private const string ITEM = "ConfigPurchaser";
+		private const string TEMPLATE_NAME = "ConfigPurchaser";
 
 		/// <summary>
 		/// Template name
 		/// </summary>
 		public override string TemplateName
 		{
-			get { return ITEM; }
+			get { return TEMPLATE_NAME; }
 		}
 
 		/// <summary>
@@ -51,14 +51,12 @@ namespace MELDADEX.POP.RP
 			                       "FROM POA_Purchaser A";
 			rrQuery query = new rrQuery(COLUMNS);
 			
-			//PHASE 1: CREATE TABLE, ADD COLUMNS, ADD FILTERS
-			// Create a table called ITEM in this data store
-			rrTable tbl = new rrTable(ITEM, TITLE, "ID");
+			// Create the table, named after the template
+			rrTable tbl = new rrTable(TEMPLATE_NAME, TITLE, "ID");
 
 			// Add the columns of the table from the table schema
-			((TableSchema)Manager.BRule.TableSchema).AddColumns(tbl, "PURCHASER");
+			Manager.BRule.TableSchema.AddColumns(tbl, "PURCHASER");
 			
-			//STEP 2: CREATE THE VIEW
 			// Create the table view with our table
 			rrTableView tblView = new rrTableView(tbl);
 			tblView.Query = query;
@@ -68,7 +66,6 @@ namespace MELDADEX.POP.RP
 			// The filter takes the bare column name, while the sort keeps the alias A.
 			tblView.FilterColumn = "Code";
 			
-			//STEP 3: RETURN VIEW
 			return tblView;
 		}
 

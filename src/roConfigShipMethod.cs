@@ -27,14 +27,14 @@ namespace MELDADEX.POP.RP
 			get { return MELDADEX.APP.Resources.AppResource.RPT_SHIPMENT_METHOD_CONFIG; }
 		}
 
-		private const string ITEM = "ConfigShipMethod";
+		private const string TEMPLATE_NAME = "ConfigShipMethod";
 
 		/// <summary>
 		/// Template name
 		/// </summary>
 		public override string TemplateName
 		{
-			get { return ITEM; }
+			get { return TEMPLATE_NAME; }
 		}
 
 		/// <summary>
@@ -49,14 +49,12 @@ namespace MELDADEX.POP.RP
 			                       "A.Name, A.Inactive FROM POA_ShipVia A";
 			rrQuery query = new rrQuery(COLUMNS);
 			
-			//PHASE 1: CREATE TABLE, ADD COLUMNS, ADD FILTERS
-			// Create a table called ITEM in this data store
-			rrTable tbl = new rrTable(ITEM, TITLE, "ID");
+			// Create the table, named after the template
+			rrTable tbl = new rrTable(TEMPLATE_NAME, TITLE, "ID");
 
 			// Add the columns of the table from the table schema
-			((TableSchema)Manager.BRule.TableSchema).AddColumns(tbl, "SHIPVIA");
+			Manager.BRule.TableSchema.AddColumns(tbl, "SHIPVIA");
 			
-			//STEP 2: CREATE THE VIEW
 			// Create the table view with our table
 			rrTableView tblView = new rrTableView(tbl);
 			tblView.Query = query;
@@ -66,7 +64,6 @@ namespace MELDADEX.POP.RP
 			// The filter takes the bare column name, while the sort keeps the alias A.
 			tblView.FilterColumn = "Code";
 			
-			//STEP 3: RETURN VIEW
 			return tblView;
 		}
 
