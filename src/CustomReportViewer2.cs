@@ -16,7 +16,7 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
     private System.ComponentModel.IContainer components;
     private PerpetuumSoft.Reporting.Components.IReportSource reportSource;
     public roBase RO;
-    private frmReport objRp;
+    private frmReport parentForm;
     private PerpetuumSoft.Reporting.Export.Pdf.PdfExportFilter pdfExportFilter1;
     private PerpetuumSoft.Reporting.Export.Html.HtmlExportFilter htmlExportFilter1;
     private PerpetuumSoft.Reporting.Export.Excel.ExcelExportFilter excelExportFilter1;
@@ -132,7 +132,7 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
         Infragistics.Win.UltraWinToolbars.ButtonTool btnZoomWhole = new Infragistics.Win.UltraWinToolbars.ButtonTool("wholeButton");
         Infragistics.Win.Appearance appearance70 = new Infragistics.Win.Appearance();
 
-        Infragistics.Win.UltraWinToolbars.ButtonTool btnZoomWdith = new Infragistics.Win.UltraWinToolbars.ButtonTool("widthButton");
+        Infragistics.Win.UltraWinToolbars.ButtonTool btnZoomWidth = new Infragistics.Win.UltraWinToolbars.ButtonTool("widthButton");
         Infragistics.Win.Appearance appearance71 = new Infragistics.Win.Appearance();
 
         Infragistics.Win.UltraWinToolbars.ButtonTool btnZoomActual = new Infragistics.Win.UltraWinToolbars.ButtonTool("actualButton");
@@ -177,15 +177,15 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
         Infragistics.Win.UltraWinToolbars.ButtonTool btnMemorise = new Infragistics.Win.UltraWinToolbars.ButtonTool("memoriseButton");
         Infragistics.Win.Appearance appearance85 = new Infragistics.Win.Appearance();
         
-        Infragistics.Win.UltraWinToolbars.PopupMenuTool popNoGrouping = new Infragistics.Win.UltraWinToolbars.PopupMenuTool("groupButton");
+        Infragistics.Win.UltraWinToolbars.PopupMenuTool popGrouping = new Infragistics.Win.UltraWinToolbars.PopupMenuTool("groupButton");
         Infragistics.Win.Appearance appearance86 = new Infragistics.Win.Appearance();
 
         Infragistics.Win.UltraWinToolbars.ButtonTool btnNoGrouping = new Infragistics.Win.UltraWinToolbars.ButtonTool("NoGroupingButton");
         Infragistics.Win.UltraWinToolbars.ButtonTool btnGroupFirstColumns = new Infragistics.Win.UltraWinToolbars.ButtonTool("GroupFirstColumnsButton");
-        Infragistics.Win.UltraWinToolbars.ButtonTool btnGroupFirstScolumns = new Infragistics.Win.UltraWinToolbars.ButtonTool("GroupFirst2ColumnsButton");
+        Infragistics.Win.UltraWinToolbars.ButtonTool btnGroupFirst2Columns = new Infragistics.Win.UltraWinToolbars.ButtonTool("GroupFirst2ColumnsButton");
         Infragistics.Win.UltraWinToolbars.ButtonTool btnGroupFirstThreeColumns = new Infragistics.Win.UltraWinToolbars.ButtonTool("GroupFirst3ColumnsButton");
 
-        Infragistics.Win.UltraWinToolbars.ButtonTool ButtonTool1 = new Infragistics.Win.UltraWinToolbars.ButtonTool("NoGroupingButton");
+        Infragistics.Win.UltraWinToolbars.ButtonTool NoGroupingButton = new Infragistics.Win.UltraWinToolbars.ButtonTool("NoGroupingButton");
         Infragistics.Win.UltraWinToolbars.ButtonTool GroupFirstColumnsButton = new Infragistics.Win.UltraWinToolbars.ButtonTool("GroupFirstColumnsButton");
         Infragistics.Win.UltraWinToolbars.ButtonTool GroupFirst2ColumnsButton = new Infragistics.Win.UltraWinToolbars.ButtonTool("GroupFirst2ColumnsButton");
         Infragistics.Win.UltraWinToolbars.ButtonTool GroupFirst3ColumnsButton = new Infragistics.Win.UltraWinToolbars.ButtonTool("GroupFirst3ColumnsButton");
@@ -267,7 +267,7 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
         this.reportViewer1.StringRegKey = "{REPORTING_REGISTRATION_KEY}";
         this.reportViewer1.TabIndex = 1;
         this.reportViewer1.ViewMode = PerpetuumSoft.Reporting.View.ViewMode.Print;
-        this.reportViewer1.Load += new System.EventHandler(this.Email_Click);
+        this.reportViewer1.Load += new System.EventHandler(this.reportViewer1_Load);
         this.reportViewer1.ViewObjectClick += new PerpetuumSoft.Reporting.View.ReportViewEventHandler(this.reportViewer1_ViewObjectClick);
         // 
         // pdfExportFilter1
@@ -412,8 +412,8 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
         btnZoomWhole.SharedProps.Caption = "whole";
 
         appearance71.Image = 23;
-        btnZoomWdith.SharedProps.AppearancesSmall.Appearance = appearance71;
-        btnZoomWdith.SharedProps.Caption = "width";
+        btnZoomWidth.SharedProps.AppearancesSmall.Appearance = appearance71;
+        btnZoomWidth.SharedProps.Caption = "width";
 
         appearance72.Image = 12;
         btnZoomActual.SharedProps.AppearancesSmall.Appearance = appearance72;
@@ -475,17 +475,17 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
         btnMemorise.SharedProps.Visible = false;
 
         appearance86.Image = 27;
-        popNoGrouping.SharedProps.AppearancesSmall.Appearance = appearance86;
-        popNoGrouping.SharedProps.DisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.ImageOnlyOnToolbars;
-        popNoGrouping.SharedProps.Visible = false;
-        popNoGrouping.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
+        popGrouping.SharedProps.AppearancesSmall.Appearance = appearance86;
+        popGrouping.SharedProps.DisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.ImageOnlyOnToolbars;
+        popGrouping.SharedProps.Visible = false;
+        popGrouping.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
 		    btnNoGrouping,
 		    btnGroupFirstColumns,
-		    btnGroupFirstScolumns,
+		    btnGroupFirst2Columns,
 		    btnGroupFirstThreeColumns});
 
-        ButtonTool1.SharedProps.Caption = "No Grouping";
-        ButtonTool1.SharedProps.Visible = false;
+        NoGroupingButton.SharedProps.Caption = "No Grouping";
+        NoGroupingButton.SharedProps.Visible = false;
 
         GroupFirstColumnsButton.SharedProps.Caption = "Group First Columns";
         GroupFirstColumnsButton.SharedProps.Visible = false;
@@ -513,7 +513,7 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
 		    btnZoomOut,
 		    btnZoomRectangle,
 		    btnZoomWhole,
-		    btnZoomWdith,
+		    btnZoomWidth,
 		    btnZoomActual,
 		    btnSingle,
 		    btnContinue,
@@ -528,8 +528,8 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
 		    btnMail,
             btnChart,
             btnMemorise,
-		    popNoGrouping,
-		    ButtonTool1,
+		    popGrouping,
+		    NoGroupingButton,
 		    GroupFirstColumnsButton,
 		    GroupFirst2ColumnsButton,
 		    GroupFirst3ColumnsButton,
@@ -617,7 +617,7 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
     //Instance on Report Viewer
     public void SetParent(frmReport ObjR)
     {
-        objRp = ObjR;
+        parentForm = ObjR;
     }
 
     public PerpetuumSoft.Reporting.Components.IReportSource Source
@@ -637,7 +637,7 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
         reportViewer1.RefreshReport();
     }
 
-    private void CustomReportViewer2_Load()
+    private void BindToolbarActions()
 	{
         MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind printBind = new MELDADEX.APP.ReportViewer.Shared.ToolStripButtonActionBind(this.toolbarsManager.Toolbars[0].Tools.GetItem(0) as ButtonTool);
         ReportViewer.Actions["Print"].Unbind();
@@ -759,12 +759,12 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
     protected override void OnLoad(EventArgs e)
     {
         base.OnLoad(e);
-        CustomReportViewer2_Load();
+        BindToolbarActions();
         this.toolbarsManager.Tools["chartButton"].SharedProps.Visible = false;
     }
     
     #region EMAIL
-    private void Email_Click(object sender, EventArgs e)
+    private void reportViewer1_Load(object sender, EventArgs e)
     {
     }
 
@@ -796,18 +796,17 @@ public class CustomReportViewer2 : System.Windows.Forms.UserControl
     {
         try
         {
-        string Key = e.Tool.Key;
-        switch (Key)
+        switch (e.Tool.Key)
         {
                 case "filterButton":
-                    using (frmFilter Report = new frmFilter())
+                    using (frmFilter filterForm = new frmFilter())
                     {
-                        if (!Report.Init(RO)) return;
-                        if (Report.ShowDialog() != DialogResult.OK) return;
-                        Report.Save(RO);
+                        if (!filterForm.Init(RO)) return;
+                        if (filterForm.ShowDialog() != DialogResult.OK) return;
+                        filterForm.Save(RO);
                         using (new RMSPOP.Forms.WaitCursor())
                             if (RO.GetData())
-                                RO.RefreshReport(objRp);
+                                RO.RefreshReport(parentForm);
                             else
                                 System.Windows.Forms.MessageBox.Show(MELDADEX.APP.Resources.AppResource.ERR_MSG_NO_DATA + ".", MELDADEX.APP.Resources.AppResource.STORE_OPR_MANAGER);
                     }

@@ -93,17 +93,17 @@ namespace MELDADEX.POP.RP
         /// <summary>
         /// Leaves the start row and column at their current values.
         /// </summary>
-        public void SetParameters(int CoumnCount, int NumberOfRows)
+        public void SetParameters(int ColumnCount, int NumberOfRows)
         {
-            columnCount = CoumnCount;
+            columnCount = ColumnCount;
             numberOfRows = NumberOfRows;
         }
         /// <summary>
         /// Argument order is StartRow then StartCol, the reverse of the field order in the body.
         /// </summary>
-        public void SetParameters(int ColumnColunt, int NumberOfRows, int StartRow, int StartCol)
+        public void SetParameters(int ColumnCount, int NumberOfRows, int StartRow, int StartCol)
         {
-            SetParameters(ColumnColunt, NumberOfRows);
+            SetParameters(ColumnCount, NumberOfRows);
             startColumn = StartCol; 
             startRow = StartRow;
         }
@@ -125,7 +125,7 @@ namespace MELDADEX.POP.RP
         /// tool rebinds the wrong action. A tool that is not a ButtonTool at any of these indexes
         /// makes the cast throw.
         /// </summary>
-        void Tools()
+        void BindToolbarActions()
         {
             // The form creates only this one toolbar.
             UltraToolbar toolBarMenu = ultraToolbarsManager1.Toolbars[0];
@@ -146,8 +146,8 @@ namespace MELDADEX.POP.RP
             ReportViewer.Actions["Save"].Unbind();
             ReportViewer.Actions["Save"].Bind(abSave);
             //Export
-            ButtonTool tbExcel = (ButtonTool)toolBarMenu.Tools.GetItem(3);
-            ToolStripButtonActionBind abExport = new ToolStripButtonActionBind(tbExcel);
+            ButtonTool tbExport = (ButtonTool)toolBarMenu.Tools.GetItem(3);
+            ToolStripButtonActionBind abExport = new ToolStripButtonActionBind(tbExport);
             ReportViewer.Actions["Export"].Unbind();
             ReportViewer.Actions["Export"].Bind(abExport);
             //Find
@@ -177,9 +177,9 @@ namespace MELDADEX.POP.RP
             ReportViewer.Actions["DynamicZoom"].Bind(abDynamic);
             //ZoomIn
             ButtonTool tbZoomIn = (ButtonTool)toolBarMenu.Tools.GetItem(9);
-            ToolStripButtonActionBind abZoonIn = new ToolStripButtonActionBind(tbZoomIn);
+            ToolStripButtonActionBind abZoomIn = new ToolStripButtonActionBind(tbZoomIn);
             ReportViewer.Actions["ZoomIn"].Unbind();
-            ReportViewer.Actions["ZoomIn"].Bind(abZoonIn);
+            ReportViewer.Actions["ZoomIn"].Bind(abZoomIn);
             //ZoomOut
             ButtonTool tbZoomOut = (ButtonTool)toolBarMenu.Tools.GetItem(10);
             ToolStripButtonActionBind abZoomOut = new ToolStripButtonActionBind(tbZoomOut);
@@ -221,10 +221,10 @@ namespace MELDADEX.POP.RP
             ReportViewer.Actions["FirstPage"].Unbind();
             ReportViewer.Actions["FirstPage"].Bind(abFirst);
             //Previous
-            ButtonTool tbPrevios = (ButtonTool)toolBarMenu.Tools.GetItem(18);
-            ToolStripButtonActionBind abPrevios = new ToolStripButtonActionBind(tbPrevios);
+            ButtonTool tbPrevious = (ButtonTool)toolBarMenu.Tools.GetItem(18);
+            ToolStripButtonActionBind abPrevious = new ToolStripButtonActionBind(tbPrevious);
             ReportViewer.Actions["PrevPage"].Unbind();
-            ReportViewer.Actions["PrevPage"].Bind(abPrevios);
+            ReportViewer.Actions["PrevPage"].Bind(abPrevious);
             //Next
             ButtonTool tbNext = (ButtonTool)toolBarMenu.Tools.GetItem(19);
             ToolStripButtonActionBind abNext = new ToolStripButtonActionBind(tbNext);
@@ -255,7 +255,7 @@ namespace MELDADEX.POP.RP
         /// </summary>
         void frmReportManual_Load(object sender, EventArgs e)
         {
-            this.Tools();
+            this.BindToolbarActions();
   
         }
 

@@ -96,13 +96,13 @@ namespace MELDADEX.POP.RP
         private MELDADEX.RMSPOP.Forms.RrAdvFilter AdvFilter;
         private Infragistics.Win.UltraWinTabControl.UltraTabPageControl ultraTabPageControl2;
         private System.Windows.Forms.Label lblSortOrder;
-        private Infragistics.Win.UltraWinEditors.UltraComboEditor cmdSortOrder;
+        private Infragistics.Win.UltraWinEditors.UltraComboEditor cboSortOrder;
         private Infragistics.Win.UltraWinTabControl.UltraTabControl ultraTC;
         private Infragistics.Win.UltraWinTabControl.UltraTabSharedControlsPage ultraTabSharedControlsPage1;
         private Infragistics.Win.Misc.UltraButton cmdCancel;
         private Infragistics.Win.Misc.UltraButton cmdOK;
 
-        #region Constructodrs & Destructors
+        #region Constructors & Destructors
         private MELDADEX.POP.RP.pnlReportBase pnlReport = null;
         /// <summary>
         /// Required designer variable.
@@ -154,7 +154,7 @@ namespace MELDADEX.POP.RP
             this.ultraTabPageControl1 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
             this.ultraTabPageControl2 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
             this.lblSortOrder = new System.Windows.Forms.Label();
-            this.cmdSortOrder = new Infragistics.Win.UltraWinEditors.UltraComboEditor();
+            this.cboSortOrder = new Infragistics.Win.UltraWinEditors.UltraComboEditor();
             this.ultraTC = new Infragistics.Win.UltraWinTabControl.UltraTabControl();
             this.ultraTabSharedControlsPage1 = new Infragistics.Win.UltraWinTabControl.UltraTabSharedControlsPage();
             this.cmdCancel = new Infragistics.Win.Misc.UltraButton();
@@ -162,7 +162,7 @@ namespace MELDADEX.POP.RP
             this.AdvFilter = new MELDADEX.RMSPOP.Forms.RrAdvFilter();
             this.ultraTabPageControl1.SuspendLayout();
             this.ultraTabPageControl2.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.cmdSortOrder)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.cboSortOrder)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ultraTC)).BeginInit();
             this.ultraTC.SuspendLayout();
             this.SuspendLayout();
@@ -177,7 +177,7 @@ namespace MELDADEX.POP.RP
             // ultraTabPageControl2
             // 
             this.ultraTabPageControl2.Controls.Add(this.lblSortOrder);
-            this.ultraTabPageControl2.Controls.Add(this.cmdSortOrder);
+            this.ultraTabPageControl2.Controls.Add(this.cboSortOrder);
             this.ultraTabPageControl2.Location = new System.Drawing.Point(-10000, -10000);
             this.ultraTabPageControl2.Name = "ultraTabPageControl2";
             this.ultraTabPageControl2.Size = new System.Drawing.Size(378, 295);
@@ -190,14 +190,14 @@ namespace MELDADEX.POP.RP
             this.lblSortOrder.TabIndex = 1;
             this.lblSortOrder.Text = "Sort Order:";
             // 
-            // cmdSortOrder
+            // cboSortOrder
             // 
-            this.cmdSortOrder.AutoCompleteMode = Infragistics.Win.AutoCompleteMode.SuggestAppend;
-            this.cmdSortOrder.DropDownStyle = Infragistics.Win.DropDownStyle.DropDownList;
-            this.cmdSortOrder.Location = new System.Drawing.Point(116, 268);
-            this.cmdSortOrder.Name = "cmdSortOrder";
-            this.cmdSortOrder.Size = new System.Drawing.Size(256, 21);
-            this.cmdSortOrder.TabIndex = 1;
+            this.cboSortOrder.AutoCompleteMode = Infragistics.Win.AutoCompleteMode.SuggestAppend;
+            this.cboSortOrder.DropDownStyle = Infragistics.Win.DropDownStyle.DropDownList;
+            this.cboSortOrder.Location = new System.Drawing.Point(116, 268);
+            this.cboSortOrder.Name = "cboSortOrder";
+            this.cboSortOrder.Size = new System.Drawing.Size(256, 21);
+            this.cboSortOrder.TabIndex = 1;
             // 
             // ultraTC
             // 
@@ -271,7 +271,7 @@ namespace MELDADEX.POP.RP
             this.ultraTabPageControl1.ResumeLayout(false);
             this.ultraTabPageControl2.ResumeLayout(false);
             this.ultraTabPageControl2.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.cmdSortOrder)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.cboSortOrder)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ultraTC)).EndInit();
             this.ultraTC.ResumeLayout(false);
             this.ResumeLayout(false);
@@ -304,12 +304,12 @@ namespace MELDADEX.POP.RP
             }
 
             // load sort order combo box
-            FormHelper.StringToValueListCollection(cmdSortOrder.Items, RO.SortOrderList);
+            FormHelper.StringToValueListCollection(cboSortOrder.Items, RO.SortOrderList);
             // An empty sort list hides both the label and the combo box; otherwise the first entry
             // is preselected.
-            lblSortOrder.Visible = (cmdSortOrder.Items.Count > 0);
-            cmdSortOrder.Visible = (cmdSortOrder.Items.Count > 0);
-            if (cmdSortOrder.Items.Count > 0) cmdSortOrder.SelectedIndex = 0;
+            lblSortOrder.Visible = (cboSortOrder.Items.Count > 0);
+            cboSortOrder.Visible = (cboSortOrder.Items.Count > 0);
+            if (cboSortOrder.Items.Count > 0) cboSortOrder.SelectedIndex = 0;
 
             // load user filters
             return (AdvFilter.SetFilter(RO.TableView.UserFilters, RO.TableView.Table, RO.TableView.FilterColumn));
@@ -328,11 +328,11 @@ namespace MELDADEX.POP.RP
 
             if (pnlReport != null) pnlReport.Save(RO.Params);
 
-            if (cmdSortOrder.Items.Count > 0)
+            if (cboSortOrder.Items.Count > 0)
             {
                 // The sort order is stored as the list index, not the text; 0 is used when the
                 // report has no sort list.
-                RO.Params.SortOrder = cmdSortOrder.SelectedIndex;
+                RO.Params.SortOrder = cboSortOrder.SelectedIndex;
             }
             else
             {

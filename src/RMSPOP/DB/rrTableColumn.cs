@@ -36,8 +36,8 @@ namespace MELDADEX.RMSPOP.DB
         }
 
         /// <summary>
-        /// A column with a lookup: the int and refTable name the lookup list the original filter
-        /// editor offered; this module does not use them, the column filters like the 5-argument form.
+        /// A column with a lookup: refType and refTable name a lookup list; this module does not
+        /// use them, the column filters like the 5-argument form.
         /// </summary>
         public rrTableColumn(string name, string title, rrTableColumnType type, string table, string field, int refType, string refTable)
             : this(name, title, type, table, field)
@@ -45,8 +45,7 @@ namespace MELDADEX.RMSPOP.DB
         }
 
         /// <summary>
-        /// As the 7-argument form; the last argument (lookup data of the original filter editor) is
-        /// not used either.
+        /// As the 7-argument form; the last argument (lookup data) is not used either.
         /// </summary>
         public rrTableColumn(string name, string title, rrTableColumnType type, string table, string field, int refType, string refTable, object refData)
             : this(name, title, type, table, field)

@@ -91,11 +91,11 @@ namespace MELDADEX.POP.DB.SQL
             foreach (rrFilterCondition cond in conditions)
             {
                 string strExpr = cond.Column.Expression;
-                bool blnValue = rrFilterCondition.IsSet(cond.Value);
+                bool blnValueSet = rrFilterCondition.IsSet(cond.Value);
                 switch (cond.Operator)
                 {
                     case rrFilterComparisionOperator._Range:
-                        if (blnValue)
+                        if (blnValueSet)
                         {
                             parts.Add(strExpr + " >= " + AddParameter(parameters, cond.Value));
                         }
@@ -105,13 +105,13 @@ namespace MELDADEX.POP.DB.SQL
                         }
                         break;
                     case rrFilterComparisionOperator._To:
-                        if (blnValue)
+                        if (blnValueSet)
                         {
                             parts.Add(UpperBound(cond.Column, cond.Value, parameters));
                         }
                         break;
                     default:
-                        if (blnValue)
+                        if (blnValueSet)
                         {
                             string strOp = cond.Operator == rrFilterComparisionOperator._Equal ? " = "
                                 : cond.Operator == rrFilterComparisionOperator._NotEqual ? " <> "
