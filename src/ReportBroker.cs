@@ -7,7 +7,6 @@
 using System;
 using System.Collections;
 
-using MELDADEX.APP.BO;
 using MELDADEX.APP.Common;
 using MELDADEX.APP.Core.Shared.Contracts;
 using MELDADEX.APP.Resources;

@@ -1,5 +1,4 @@
 using MELDADEX.POP.BO;
-using MELDADEX.RMSPOP.Common;
 
 // store helper
 namespace MELDADEX.POP.RP

@@ -1,6 +1,5 @@
 using System;
 using MELDADEX.APP.Core.Shared.Contracts;
-using MELDADEX.RMSPOP.Common;
 using MELDADEX.RMSPOP.DB;
 using MELDADEX.POP.RP;
 

@@ -7,7 +7,6 @@ using PerpetuumSoft.Reporting.Components;
 using MELDADEX.APP.ReportViewer.Shared;
 using MELDADEX.POP.BO;
 using MELDADEX.POP.RP.Object;
-using MELDADEX.RMSPOP.Common;
 using MELDADEX.RMSPOP.DB;
 
 namespace MELDADEX.POP.RP.Object.Custom
